@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+#if UNITY_EDITOR
+using UnityEditor;
+#endif
+public class EditorPathScriptADV : MonoBehaviour
+{
+    public Color rayColor = Color.white;
+    Transform[] theArray;
+    public List<Transform> path_objs = new List<Transform>();
+    public int FinishLine;
+    bool Debug = true;
+
+
+    void OnDrawGizmos()
+    {
+        if (Debug)
+        {
+            Gizmos.color = rayColor;
+
+            theArray = GetComponentsInChildren<Transform>();
+            path_objs.Clear();
+
+
+            foreach (Transform path_obj in theArray)
+            {
+                if (path_obj != this.transform)
+                {
+                    path_objs.Add(path_obj);
+                }
+            }
+
+            for (int i = 0; i < path_objs.Count; i++)
+            {
+                Vector3 position = path_objs[i].position;
+
+                if (i > 0)
+                {
+                    Gizmos.DrawLine(path_objs[i - 1].position, position);
+                    Gizmos.DrawWireSphere(position, .3f);
+
+                    Gizmos.DrawLine(position, position + path_objs[i].transform.right * 10);
+                    Gizmos.DrawLine(position, position + path_objs[i].transform.right * -10);
+
+
+
+                    Gizmos.DrawLine(position, position + path_objs[i].transform.up * 3);
+                    Gizmos.DrawLine(position, position + path_objs[i].transform.forward * -3);
+
+                }
+            }
+        }
+    }
+
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using TMPro;
+using UnityEngine.UI;
+
+public class StoryButtonInfo : MonoBehaviour
+{
+    public LevelSelect levelSelector;
+    public LevelSelect.LevelName LevelToGo;
+    public int StoryIDToGo;
+
+    public string StoryInfo;
+
+    public Sprite LevelImage;
+
+    private void Awake()
+    {
+        // Added at runtime so hovering or selecting this button previews its entry.
+        this.gameObject.AddComponent<UpdateInfo>();
+    }
+
+    private void OnEnable()
+    {
+        // Unlocked only when saved progression exceeds this ID: progression 2 unlocks IDs 0 and 1.
+        GetComponent<Button>().interactable = (GameHandler.SavedStoryProgression > StoryIDToGo);
+    }
+
+    public void SelectLevelandMission()
+    {
+        // Set before SelectInfo, which reads it for the title.
+        GameHandler.SHLevelFile = LevelToGo.ToString();
+        levelSelector.SelectInfo(StoryInfo);
+        levelSelector.SelectStory(StoryIDToGo);
+        levelSelector.MenuImage.updateImage(LevelImage);
+    }
+
+    public void ShowInfo()
+    {
+        if (levelSelector == null) { return; }
+        // The story ID is passed as the mission index.
+        levelSelector.DisplayInfo(LevelToGo, StoryIDToGo, StoryInfo);
+        levelSelector.MenuImage.updateImage(LevelImage);
+    }
+}
