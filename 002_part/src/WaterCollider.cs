@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// A water surface that splashes where something enters or leaves it.
+/// </summary>
+public class WaterCollider : MonoBehaviour
+{
+    public void MakeASplash(Vector3 position)
+    {
+        throw new System.NotImplementedException();
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Luminosity InputManager's gamepad index.
+namespace Luminosity.IO
+{
+    public enum GamepadIndex
+    {
+        GamepadOne,
+        GamepadTwo,
+        GamepadThree,
+        GamepadFour
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Luminosity InputManager's player index.
+namespace Luminosity.IO
+{
+    public enum PlayerID
+    {
+        One,
+        Two,
+        Three,
+        Four
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the engine's PointerEventData: the data handed to pointer callbacks; it carries nothing of its own.
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        {
+        }
+    }
+}
