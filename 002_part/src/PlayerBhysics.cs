@@ -18,6 +18,23 @@ public class PlayerBhysics : MonoBehaviour
     public bool Grounded;
     public bool IsUnderwater;
 
+    private void Awake()
+    {
+        // The first player to wake is the one enemies, bosses and the HUD follow.
+        if (MasterPlayer == null)
+            MasterPlayer = this;
+        if (p_rigidbody == null)
+            p_rigidbody = GetComponent<Rigidbody>();
+        playerPos = transform.position;
+    }
+
+    private void FixedUpdate()
+    {
+        playerPos = transform.position;
+        if (p_rigidbody != null)
+            SpeedMagnitude = p_rigidbody.velocity.magnitude;
+    }
+
     /// <summary>
     /// The objects and assets that make up the player, set in the inspector.
     /// </summary>
