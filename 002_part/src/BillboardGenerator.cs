@@ -6,7 +6,7 @@ using TMPro;
 /// <summary>
 /// Has no members; it contributes nothing beyond being a component.
 /// </summary>
-public class BillBoardGenerator : MonoBehaviour
+public class BillboardGenerator : MonoBehaviour
 {
 
 }
