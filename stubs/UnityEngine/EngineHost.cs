@@ -78,6 +78,17 @@ namespace UnityEngine
             get { return Application.quitRequested; }
         }
 
+        #region Gizmos (scene view)
+        /// <summary>Does what the editor's scene view does on a repaint: calls OnDrawGizmos on every enabled component of the active objects. The drawing itself does nothing here.</summary>
+        public static void DrawGizmos()
+        {
+            foreach (Behaviour b in Engine.FindAll<Behaviour>())
+            {
+                if (b.enabled) Engine.Invoke(b, "OnDrawGizmos");
+            }
+        }
+        #endregion
+
         /// <summary>Exceptions the scripts' callbacks threw; the engine logs them and goes on.</summary>
         public static IReadOnlyList<Exception> Exceptions
         {
