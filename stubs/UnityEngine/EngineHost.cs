@@ -15,6 +15,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             PlayerPrefs.Reset();
+            Physics.Reset();
             Application.openedUrls.Clear();
             Application.quitRequested = false;
             Cursor.lockState = CursorLockMode.None;
