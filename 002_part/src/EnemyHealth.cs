@@ -7,14 +7,28 @@ public class EnemyHealth : MonoBehaviour
 {
     public int HP;
     public bool GotHit;
+    int startHP;
+
+    private void Awake()
+    {
+        startHP = HP;
+    }
 
     public void DealDamage(int damage)
     {
-        throw new System.NotImplementedException();
+        HP -= damage;
+        GotHit = true;
+        if (HP <= 0)
+        {
+            Destroy(gameObject);
+        }
     }
 
+    /// <summary>
+    /// Back to the HP set in the inspector.
+    /// </summary>
     public void ResetHealth()
     {
-        throw new System.NotImplementedException();
+        HP = startHP;
     }
 }

@@ -9,8 +9,11 @@ public class HomingAttackControl : MonoBehaviour
 {
     public static List<HomingTargetHolder> HomingList;
 
+    /// <summary>
+    /// Rebuilds the list from the targets active in the scene.
+    /// </summary>
     public static void UpdateHomingTargets()
     {
-        throw new System.NotImplementedException();
+        HomingList = new List<HomingTargetHolder>(FindObjectsOfType<HomingTargetHolder>());
     }
 }

@@ -9,8 +9,18 @@ public class LightDashControl : MonoBehaviour
 {
     public static List<RingHolder> Ringlist;
 
+    /// <summary>
+    /// Rebuilds the list from the rings active in the scene that can be dashed along.
+    /// </summary>
     public static void UpdateRingTargets()
     {
-        throw new System.NotImplementedException();
+        Ringlist = new List<RingHolder>();
+        foreach (RingHolder ring in FindObjectsOfType<RingHolder>())
+        {
+            if (ring.canHome)
+            {
+                Ringlist.Add(ring);
+            }
+        }
     }
 }
