@@ -18,9 +18,23 @@ public class HedgeCamera : MonoBehaviour
     public float LockCamAtHighSpeed;
     public bool FreecamToogle;
 
+    /// <summary>
+    /// Called each frame while a zone overrides the camera: the yaw eases toward direction at
+    /// turnSpeed and the pitch toward height degrees at heightSpeed, and the camera sits distance
+    /// (negative is behind) plus CameraDistanceOverride along its view from OverrideTarget.
+    /// </summary>
     public void FollowDirection(Vector3 direction, float turnSpeed, float height, float distance, float heightSpeed)
     {
-        throw new System.NotImplementedException();
+        Vector3 angles = transform.eulerAngles;
+        float yaw = angles.y;
+        if (new Vector3(direction.x, 0f, direction.z) != Vector3.zero)
+        {
+            Quaternion turn = Quaternion.Slerp(Quaternion.Euler(0f, yaw, 0f), Quaternion.LookRotation(new Vector3(direction.x, 0f, direction.z)), Time.deltaTime * turnSpeed);
+            yaw = turn.eulerAngles.y;
+        }
+        float pitch = Mathf.Lerp(angles.x > 180f ? angles.x - 360f : angles.x, height, Time.deltaTime * heightSpeed);
+        transform.rotation = Quaternion.Euler(pitch, yaw, 0f);
+        transform.position = OverrideTarget.position + transform.forward * (distance + CameraDistanceOverride);
     }
 
     /// <summary>
