@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -29,17 +31,34 @@ namespace Game.Tests
             if (Directory.Exists(DataFolder)) Directory.Delete(DataFolder, true);
         }
 
-        static void ResetStatics()
+        static readonly List<KeyValuePair<FieldInfo, object>> initialStatics = SnapshotStatics();
+
+        static List<KeyValuePair<FieldInfo, object>> SnapshotStatics()
         {
+            var snapshot = new List<KeyValuePair<FieldInfo, object>>();
             foreach (Type type in typeof(GameHandler).Assembly.GetTypes())
             {
                 if (type.IsGenericTypeDefinition) continue;
+                RuntimeHelpers.RunClassConstructor(type.TypeHandle);
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                    if (!f.IsLiteral && !f.IsInitOnly) snapshot.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
                 }
-                type.TypeInitializer?.Invoke(null, null);
             }
+            return snapshot;
+        }
+
+        // Collections are copied, so a test that fills one doesn't fill the next test's.
+        static object Copy(object value)
+        {
+            if (value is Array array) return array.Clone();
+            if (value != null && value.GetType().Namespace == "System.Collections.Generic") return Activator.CreateInstance(value.GetType(), value);
+            return value;
+        }
+
+        static void ResetStatics()
+        {
+            foreach (var initial in initialStatics) initial.Key.SetValue(null, Copy(initial.Value));
         }
 
         protected static T Make<T>(string name = null) where T : Component
