@@ -168,6 +168,11 @@ namespace UnityEngine
             get { return current; }
         }
 
+        internal static void Reset()
+        {
+            SetResolution(1920, 1080, true);
+        }
+
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             current = new Resolution { width = width, height = height, refreshRate = current.refreshRate };
@@ -190,6 +195,12 @@ namespace UnityEngine
         public static void SetQualityLevel(int index, bool applyExpensiveChanges)
         {
             level = Mathf.Clamp(index, 0, names.Length - 1);
+        }
+
+        internal static void Reset()
+        {
+            level = 0;
+            vSyncCount = 1;
         }
     }
 

@@ -20,6 +20,8 @@ namespace UnityEngine
             Cursor.lockState = CursorLockMode.None;
             Cursor.visible = true;
             Random.InitState(0);
+            Screen.Reset();
+            QualitySettings.Reset();
         }
 
         /// <summary>Runs one frame that lasts <paramref name="seconds"/> of real time.</summary>
