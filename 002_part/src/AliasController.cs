@@ -32,9 +32,9 @@ public class AliasController : MonoBehaviour
                 Cameras.Add(CameraPlayer);
             }
         }
-        // The level is stored as a float and cast here. The default 3 is SMAA Low; the default
+        // The level is stored as an int by PP_changer. The default 3 is SMAA Low; the default
         // view distance is 8000.
-        ChangeAlias((int)PlayerPrefs.GetFloat("PP_Alias_Quality", 3));
+        ChangeAlias(PlayerPrefs.GetInt("PP_Alias_Quality", 3));
         ChangeViewDistance(PlayerPrefs.GetFloat("ViewDistance", 8000));
     }
 
