@@ -5,8 +5,11 @@ using UnityEngine;
 /// </summary>
 public class AfterImageControl : MonoBehaviour
 {
+    /// <summary>
+    /// The after images are drawn only while this component is enabled.
+    /// </summary>
     public void ToogleAfterImages(bool on)
     {
-        throw new System.NotImplementedException();
+        enabled = on;
     }
 }

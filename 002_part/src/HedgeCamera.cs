@@ -23,11 +23,20 @@ public class HedgeCamera : MonoBehaviour
         throw new System.NotImplementedException();
     }
 
+    [Header("Sensitivity")]
+    public float SensitivityX = 0.5f;
+    public float SensitivityY = 0.5f;
+    public float CameraSpeed = 0.2f;
+
     /// <summary>
-    /// Reads the camera sensitivity again after the options have changed it.
+    /// Reads the camera sensitivity again after the options have changed it. The keys are the ones
+    /// InitialEvents seeds; the options sliders store floats under them, and until they do, the
+    /// values set here are kept.
     /// </summary>
     public void GetNewSens()
     {
-        throw new System.NotImplementedException();
+        SensitivityX = PlayerPrefs.GetFloat("CamXSenstivity", SensitivityX);
+        SensitivityY = PlayerPrefs.GetFloat("CamYSenstivity", SensitivityY);
+        CameraSpeed = PlayerPrefs.GetFloat("CamXSpeedFloat", CameraSpeed);
     }
 }

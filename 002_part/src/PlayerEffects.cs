@@ -7,12 +7,13 @@ using UnityEngine;
 public class PlayerEffects : MonoBehaviour
 {
     public AfterImageControl AfterImages;
+    public GameObject[] Trails;
 
     /// <summary>
     /// Index 0 is the body trail and 1 the shoes trail.
     /// </summary>
     public void ToogleTrails(int index, bool on)
     {
-        throw new System.NotImplementedException();
+        Trails[index].SetActive(on);
     }
 }
