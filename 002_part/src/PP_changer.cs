@@ -314,12 +314,12 @@ public class PP_changer : MonoBehaviour
     public void AliasSliderOnChange(float value)
     {
         int level = ((int)value);
-        // This must come first: it stores 1 or 0 and applies level 0, and the next two lines
-        // replace both.
+        // These must come first: each stores 1 or 0 and applies level 0 (a change of the toggle
+        // runs AliasToggleBtn again), and the next two lines replace both.
         AliasToggleBtn(level > 0);
+        AliasEnableToggle.isOn = level > 0;
         PlayerPrefs.SetInt("PP_Alias_Quality", (int)value);
         AliasController.ChangeAlias(level);
-        AliasEnableToggle.isOn = level > 0;
 
         switch (level)
         {
