@@ -8,16 +8,57 @@ public class LevelProgressControl : MonoBehaviour
 {
     public static float GameTimer;
     public static float TimeOffset;
-    public static int Lives;
+    // A new game starts with three; the player's death code takes them.
+    public static int Lives = 3;
     public static bool LevelComplete;
+
+    void Start()
+    {
+        // Each stage starts its clock from zero, not yet complete.
+        GameTimer = 0;
+        TimeOffset = Time.time;
+        LevelComplete = false;
+    }
+
+    void Update()
+    {
+        // While a mission waits for its start, or once the stage is over, the offset moves with
+        // the time, so GameTimer and LevelProperties' time score (Time.time - TimeOffset) hold.
+        if (LevelProperties.TimerNotStarted || LevelComplete)
+        {
+            TimeOffset = Time.time - GameTimer;
+        }
+        else
+        {
+            GameTimer = Time.time - TimeOffset;
+        }
+    }
 
     public IEnumerator GoalHit(GameObject goal)
     {
-        throw new System.NotImplementedException();
+        return EndStage(StageConpleteControl.levelEndCard.StageComplete);
     }
 
+    /// <summary>
+    /// The rival reached the goal first: the race is lost like a failed mission.
+    /// </summary>
     public void RacerHitTheGoal(GameObject racer)
     {
-        throw new System.NotImplementedException();
+        StartCoroutine(EndStage(StageConpleteControl.levelEndCard.MissionFailed));
+    }
+
+    IEnumerator EndStage(StageConpleteControl.levelEndCard card)
+    {
+        // Only the first end counts: a racer or goal reached after it changes nothing.
+        if (LevelComplete)
+        {
+            yield break;
+        }
+        LevelComplete = true;
+        StageConpleteControl.EndCard = card;
+
+        // The goal stays on screen a moment before the results scene replaces the stage.
+        yield return new WaitForSeconds(2f);
+        GameHandler.GHInstance.LoadResultScreeen();
     }
 }

@@ -58,10 +58,6 @@ public class LevelProperties : MonoBehaviour {
     void Start () {
         player = FindObjectOfType<PlayerBhysics>();
 
-        // Points lost per second past Mintime; Maxtime must exceed Mintime. E.g. 10000 points, 60
-        // s, 160 s gives 100 per second.
-        TimePointFraction = Maxpoints / (Maxtime - Mintime);
-
         // A non-negative MissionOverride wins over GameHandler.ChallengeNo; the default -1 defers
         // to it.
         MNumber = MissionOverride >= 0 ? MissionOverride : GameHandler.ChallengeNo;
@@ -73,6 +69,10 @@ public class LevelProperties : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+        // Taken each frame, so the values a mission object puts in count.
+        // Points lost per second past Mintime; Maxtime must exceed Mintime. E.g. 10000 points, 60
+        // s, 160 s gives 100 per second.
+        TimePointFraction = Maxpoints / (Maxtime - Mintime);
         float timer = Time.time - LevelProgressControl.TimeOffset;
         BonusTime = timer - Mintime;
 
