@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The red-ring radar on the HUD; RedRingController sets its colour by distance.
@@ -6,4 +7,12 @@ using UnityEngine;
 public class RedRingUiCheck : MonoBehaviour
 {
     public Color RadarColor;
+
+    [SerializeField]
+    private Image radarImage;
+
+    void Update()
+    {
+        radarImage.color = RadarColor;
+    }
 }
