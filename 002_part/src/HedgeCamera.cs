@@ -18,6 +18,11 @@ public class HedgeCamera : MonoBehaviour
     public float LockCamAtHighSpeed;
     public bool FreecamToogle;
 
+    [Header("Sensitivity")]
+    public float SensitivityX = 0.5f;
+    public float SensitivityY = 0.5f;
+    public float CameraSpeed = 0.2f;
+
     /// <summary>
     /// Called each frame while a zone overrides the camera: the yaw eases toward direction at
     /// turnSpeed and the pitch toward height degrees at heightSpeed, and the camera sits distance
@@ -36,11 +41,6 @@ public class HedgeCamera : MonoBehaviour
         transform.rotation = Quaternion.Euler(pitch, yaw, 0f);
         transform.position = OverrideTarget.position + transform.forward * (distance + CameraDistanceOverride);
     }
-
-    [Header("Sensitivity")]
-    public float SensitivityX = 0.5f;
-    public float SensitivityY = 0.5f;
-    public float CameraSpeed = 0.2f;
 
     /// <summary>
     /// Reads the camera sensitivity again after the options have changed it. The keys are the ones

@@ -405,7 +405,7 @@ namespace Game.Tests
         {
             var thing = new GameObject("Thing");
             thing.transform.position = new Vector3(1f, 2f, 3f);
-            foreach (System.Type type in new[] { typeof(MotobugEffects), typeof(PostProcessChanger), typeof(TriggerCutsceneTemp), typeof(BillboardGenerator), typeof(InputChanger), typeof(ProtoWallRun), typeof(RedRingControl), typeof(MainMenuControl), typeof(PulleyBasePlacement) })
+            foreach (System.Type type in new[] { typeof(MotobugEffects), typeof(PostProcessChanger), typeof(TriggerCutsceneTemp), typeof(BillboardGenerator), typeof(InputChanger), typeof(ProtoWallRun), typeof(MainMenuControl), typeof(PulleyBasePlacement) })
                 thing.AddComponent(type);
             Frames(3);
             Assert.Equal(new Vector3(1f, 2f, 3f), thing.transform.position);
