@@ -14,14 +14,6 @@ namespace Game.Tests
     /// <summary>J19 volume, J20 post-processing and player effects, J21 anti-aliasing and view distance, J22 display, J23 camera, J24 input tuning.</summary>
     public class OptionsTests : GameTest
     {
-        public OptionsTests()
-        {
-            // GameTest's reset leaves these null (invoking a type initializer again does nothing once
-            // it has run), so they are made empty here, as they are when the program starts.
-            AliasController.StaticLayers = new List<PostProcessLayer>();
-            AliasController.Cameras = new List<Camera>();
-        }
-
         static void SetField(object target, string name, object value)
         {
             target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
