@@ -54,6 +54,18 @@ namespace UnityEngine
             Input.mousePosition = position;
         }
 
+        #region Pointer over UI (menus)
+        /// <summary>Moves the pointer onto a UI object: as the input module does, its active EventTriggers get OnPointerEnter.</summary>
+        public static void PointerEnter(GameObject target)
+        {
+            var data = new EventSystems.PointerEventData(EventSystems.EventSystem.current);
+            foreach (EventSystems.EventTrigger trigger in target.GetComponents<EventSystems.EventTrigger>())
+            {
+                if (trigger.isActiveAndEnabled) trigger.OnPointerEnter(data);
+            }
+        }
+        #endregion
+
         /// <summary>The folder behind Application.persistentDataPath.</summary>
         public static string DataPath
         {
