@@ -27,7 +27,7 @@ public class ImageMenuController : MonoBehaviour
 
         ImageToChangeTo = image;
         this.StopCoroutine("ChangeImage");
-        StartCoroutine(ChangeImage());
+        StartCoroutine("ChangeImage");
     }
 
     /// <summary>
