@@ -36,8 +36,8 @@ public class StoryButtonInfo : MonoBehaviour
     public void ShowInfo()
     {
         if (levelSelector == null) { return; }
-        // The story ID is passed as the mission index.
-        levelSelector.DisplayInfo(LevelToGo, StoryIDToGo, StoryInfo);
+        // A story ID is no record index; -1 shows the records of ChallengeNo, as a click does.
+        levelSelector.DisplayInfo(LevelToGo, -1, StoryInfo);
         levelSelector.MenuImage.updateImage(LevelImage);
     }
 }
