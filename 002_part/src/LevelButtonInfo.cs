@@ -54,6 +54,8 @@ public class LevelButtonInfo : MonoBehaviour
         // The statics are set before LoadStage so the loaded level can read them.
         GameHandler.CurrentLevel = LevelToGo;
         GameHandler.ChallengeNo = ChallengeID;
+        // As CheckAvaliability reads it: ID n starts challenge n, and ID 0 the time attack the story unlocks.
+        GameHandler.CurrentGamemode = ChallengeID > 0 ? GameHandler.GameMode.Challenge : GameHandler.GameMode.TimeAttack;
         levelSelector.Mission = ChallengeID;
         levelSelector.SelectInfo(ChallengeInfo);
         levelSelector.MenuImage.
