@@ -96,9 +96,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "Hill Top Zone", "Reach the goal" }, Texts(loader.GetComponentsInChildren<TextMeshProUGUI>()));
             Assert.Equal(Color.red, loader.GetComponentInChildren<Image>().color);
 
-            // The level's HUD, with what PauseController reaches as it wakes and runs. GameTest's reset leaves
-            // AliasController's registry null: TypeInitializer.Invoke doesn't rerun an initializer on this runtime.
-            AliasController.StaticLayers = new System.Collections.Generic.List<PostProcessLayer>();
+            // The level's HUD, with what PauseController reaches as it wakes and runs.
             var volume = Make<PostProcessVolume>();
             volume.profile = ScriptableObject.CreateInstance<PostProcessProfile>();
             volume.profile.AddSettings<Bloom>();
@@ -219,7 +217,6 @@ namespace Game.Tests
             GameHandler handler = Make<GameHandler>();
             handler.StoryModeScene = "Story";
             handler.Sonic_Hill_Top_Zone[1] = 61.5f;
-            GameHandler.ChallengeNo = 1;
             GameHandler.SavedStoryProgression = 11;
             LevelSelect select = Menu();
             StoryButtonInfo[] chapters = new[] { 10, 12 }.Select(id => Built<StoryButtonInfo>("Chapter", c =>
