@@ -218,7 +218,7 @@ namespace UnityEngine
         {
             object wait = c.waitingOn;
             if (wait is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
+            if (endOfFrame || c.yieldFrame == Time.frameCount) return false;
             switch (wait)
             {
                 case WaitForSeconds _:
@@ -275,6 +275,7 @@ namespace UnityEngine
                     continue;
                 }
                 c.waitingOn = current;
+                c.yieldFrame = Time.frameCount;
                 if (current is WaitForSeconds wait) c.resumeAt = Time.time + wait.seconds;
                 if (current is WaitForSecondsRealtime realtime) realtime.Begin();
                 return;

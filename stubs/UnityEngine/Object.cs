@@ -268,6 +268,7 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingOn;
         internal float resumeAt;
+        internal int yieldFrame;
         internal bool stopped, done;
     }
 }
