@@ -593,7 +593,7 @@ public class DialogueManager : MonoBehaviour
             return tag.StartsWith("Speed=") || tag.StartsWith("Pause=") || tag.StartsWith("Nocolor");
         }
         SentenceText.text = "";
-        speed = startspeed;
+        speed = 1 / startspeed; // ChatSpeed is the delay between characters; speed counts them per second.
         // Splitting on '<' and '>' puts text at even indices and tag bodies at odd ones:
         // "Hi<Pause=1>there" gives ["Hi", "Pause=1", "there"]. A stray '<' or '>' in the text
         // shifts this parity.
