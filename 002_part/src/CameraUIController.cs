@@ -20,7 +20,7 @@ public class CameraUIController : MonoBehaviour {
 
     public void UpdateUI(bool free = false)
     {
-        StopCoroutine("ChangeCameraUI");
+        StopAllCoroutines();
         StartCoroutine(ChangeCameraUI(free));
     }
 
