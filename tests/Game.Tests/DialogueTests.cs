@@ -11,29 +11,6 @@ namespace Game.Tests
     /// <summary>J42 cutscene dialogue and story progression, J43 portrait poses.</summary>
     public class DialogueTests : GameTest
     {
-        /// <summary>
-        /// Every line runs through InputTextReplacer.GetInputImage, which the pause/photo-mode issue
-        /// writes; until it lands these tests are skipped instead of failing.
-        /// </summary>
-        sealed class DialogueFact : FactAttribute
-        {
-            public DialogueFact()
-            {
-                try
-                {
-                    InputTextReplacer.GetInputImage("A-Jump");
-                }
-                catch (NotImplementedException)
-                {
-                    Skip = "InputTextReplacer.GetInputImage is not written yet";
-                }
-                catch (Exception)
-                {
-                    // Written but failing here: the tests run and show it.
-                }
-            }
-        }
-
         GameHandler handler;
         DialogueManager manager;
         Action<DialogueManager> inspector;
@@ -92,7 +69,7 @@ namespace Game.Tests
             EngineHost.SetButton("A-Jump", false);
         }
 
-        [DialogueFact]
+        [Fact]
         public void StoryCutsceneTypesItsLinesThenLoadsTheStage()
         {
             GameHandler.StoryCurrenProgression = 12;
@@ -128,7 +105,7 @@ namespace Game.Tests
             Assert.Equal(12, SaveSystem.GetGameSave().StoryCurrentID);
         }
 
-        [DialogueFact]
+        [Fact]
         public void SpeedAndPauseTagsAreTakenOutAndPaceTheText()
         {
             Build((0, Scene(Dialogue.Progression.End, 0, Line("Hi<Pause=1> Sonic<Speed=4>abc", Dialog.Characters.Sonic))));
@@ -144,7 +121,7 @@ namespace Game.Tests
             Assert.Equal(9, manager.SentenceText.maxVisibleCharacters);
         }
 
-        [DialogueFact]
+        [Fact]
         public void SecretNamesAndNocolorLinesAreNotColouredByName()
         {
             Build((0, Scene(Dialogue.Progression.End, 0, Line("<Nocolor>Sonic? Shadow.", Dialog.Characters.Char_Secret), Line("Me", Dialog.Characters.Char_Hidden))));
@@ -156,7 +133,7 @@ namespace Game.Tests
             Assert.Equal("", manager.NameText.text);
         }
 
-        [DialogueFact]
+        [Fact]
         public void EachLinePlacesTheBoxCrossFadesPortraitsAndSetsTheSound()
         {
             Sprite first = new Sprite(), second = new Sprite(), bg1 = new Sprite(), bg2 = new Sprite();
@@ -206,7 +183,7 @@ namespace Game.Tests
             Assert.Equal(0f, manager.Character_LB.color.a);
         }
 
-        [DialogueFact]
+        [Fact]
         public void FinishedLinesWaitWithThePromptAndForcedLinesGoSooner()
         {
             Dialog forced = Line("Go");
@@ -234,7 +211,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "MainMenu" }, EngineHost.LoadedScenes);
         }
 
-        [DialogueFact]
+        [Fact]
         public void NextSceneUnlocksAndChainsAndTheStoryEndGoesToTheMenu()
         {
             GameHandler.StoryCurrenProgression = 10;
@@ -262,7 +239,7 @@ namespace Game.Tests
             Assert.Equal(50, SaveSystem.GetGameSave().StoryCurrentID);
         }
 
-        [DialogueFact]
+        [Fact]
         public void DebugStoryChainsFromTheOverriddenSceneWithoutUnlockLoadOrSave()
         {
             Dialogue first = Scene(Dialogue.Progression.LoadStage, 12, Line("A"));
