@@ -14,9 +14,14 @@ public class PlayerBhysics : MonoBehaviour
     public Vector3 playerPos;
     public Rigidbody p_rigidbody;
     public float SpeedMagnitude;
-    public Vector3 Gravity;
+    // The pull per physics step; enemies off the ground fall by it too.
+    public Vector3 Gravity = new Vector3(0f, -1f, 0f);
     public bool Grounded;
     public bool IsUnderwater;
+
+    [Header("Ground")]
+    [SerializeField]
+    private float groundRayDistance = 2f;
 
     private void Awake()
     {
@@ -33,6 +38,20 @@ public class PlayerBhysics : MonoBehaviour
         playerPos = transform.position;
         if (p_rigidbody != null)
             SpeedMagnitude = p_rigidbody.velocity.magnitude;
+        // The ray starts one unit up along the player's up; water and other triggers hold no one.
+        Grounded = Physics.Raycast(transform.position + transform.up, -transform.up, out RaycastHit groundHit, groundRayDistance, Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore);
+    }
+
+    private void OnTriggerEnter(Collider col)
+    {
+        if (col.CompareTag("Water"))
+            IsUnderwater = true;
+    }
+
+    private void OnTriggerExit(Collider col)
+    {
+        if (col.CompareTag("Water"))
+            IsUnderwater = false;
     }
 
     /// <summary>
