@@ -5,8 +5,10 @@ using UnityEngine;
 /// </summary>
 public class WaterCollider : MonoBehaviour
 {
+    public GameObject Splash;
+
     public void MakeASplash(Vector3 position)
     {
-        throw new System.NotImplementedException();
+        Instantiate(Splash, position, Quaternion.identity);
     }
 }
