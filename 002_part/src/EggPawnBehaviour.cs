@@ -332,8 +332,8 @@ public class EggPawnBehaviour : MonoBehaviour
 
     void Aiming()
     {
-        // Needs CurrentAmmunition strictly above 0 to keep aiming.
-        if (canSeePlayer && EggGun.CurrentAmmunition > 0)
+        // Any nonzero count keeps aiming, as in Update; -1 is infinite.
+        if (canSeePlayer && EggGun.CurrentAmmunition != 0)
         {
             if (timer > 0) // start of fire
             {
@@ -451,7 +451,7 @@ public class EggPawnBehaviour : MonoBehaviour
         // without StartAiming's notice sound or transition trigger.
         if (player.Resources.Actions.Action != 2)
         {
-            if (EggGun != null && EggGun.CurrentAmmunition > 0 && canSeePlayer)
+            if (EggGun != null && EggGun.CurrentAmmunition != 0 && canSeePlayer)
             {
                 enemyAnitor.SetFloat("Speed", 0);
                 enemyAnitor.SetInteger("Action", 2);
