@@ -47,6 +47,15 @@ namespace Game.Tests
             return target;
         }
 
+        static NotificationSystem Notes()
+        {
+            NotificationSystem notes = Fill(Inactive<NotificationSystem>("Notifications"));
+            notes.NotificationPanel = new GameObject("NotificationPanel");
+            notes.HintPanel = new GameObject("HintPanel");
+            notes.gameObject.SetActive(true);
+            return notes;
+        }
+
         static T Inactive<T>(string name) where T : Component
         {
             var go = new GameObject(name);
@@ -220,9 +229,7 @@ namespace Game.Tests
         public void AltGTogglesTheHudAndClearsTheHint()
         {
             MakeScene();
-            NotificationSystem notes = Fill(Make<NotificationSystem>());
-            notes.HintPanel = new GameObject("HintPanel");
-            notes.HintPanel.transform.SetParent(notes.transform);
+            NotificationSystem notes = Notes();
             Frames(1);
             NotificationSystem.Showhint("Tip", "Jump", 5f, true, true);
             Press(KeyCode.G);
@@ -335,8 +342,7 @@ namespace Game.Tests
             MakePlayer();
             player.gameObject.AddComponent<CapsuleCollider>();
             player.gameObject.AddComponent<Objects_Interaction>();
-            NotificationSystem notes = Fill(Inactive<NotificationSystem>("Notifications"));
-            notes.gameObject.SetActive(true);
+            NotificationSystem notes = Notes();
 
             Hint hint = Inactive<Hint>("Hint");
             SphereCollider trigger = hint.gameObject.AddComponent<SphereCollider>();
@@ -351,11 +357,11 @@ namespace Game.Tests
             Set(hint, "Outer", new GameObject("Outer").transform);
             hint.gameObject.SetActive(true);
             Frames(2);
-            Assert.False(notes.HintText.gameObject.activeSelf);
+            Assert.False(notes.HintPanel.activeSelf);
 
             player.transform.position = new Vector3(0f, 0f, 0.5f);
             Frames(2);
-            Assert.True(notes.HintText.gameObject.activeSelf);
+            Assert.True(notes.HintPanel.activeSelf);
             Assert.Equal("Jumping", notes.HintTitle.text);
             Assert.Equal("Press <sprite name=\"Space\">, then <sprite name=\"Space\"> again", notes.HintText.text);
             Assert.True(sound.isPlaying);

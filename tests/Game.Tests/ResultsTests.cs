@@ -202,6 +202,8 @@ namespace Game.Tests
                 var n = hud.AddComponent<NotificationSystem>();
                 n.NotificationTitle = noticeTitle = Text();
                 n.NotificationText = noticeText = Text();
+                n.NotificationPanel = new GameObject("Notice");
+                n.HintPanel = new GameObject("Hint");
                 hud.SetActive(true);
             }
             var go = new GameObject("Results");
