@@ -9,21 +9,47 @@ public class BossMainScript : MonoBehaviour
     public enum BossEggState
     {
         InAction,
-        Defeated
+        Defeated,
+        // Out of the fight (the level holds it, or the player left): the combat scripts reset.
+        Waiting
     }
 
     public BossEggState BossState;
     public EnemyHealth BossEHealth;
     public AudioSource BossSFX;
+    // The lines have their own source, so a sound effect doesn't cut the boss off.
+    public AudioSource BossVoice;
     public Transform ArenaCenter;
+
+    void Update()
+    {
+        // EnemyHealth destroys itself at no HP, so a health that is gone has run out too.
+        if (BossEHealth == null || BossEHealth.HP <= 0)
+        {
+            BossState = BossEggState.Defeated;
+        }
+    }
+
+    void LateUpdate()
+    {
+        // A hit counts for the frame it lands in: the combat scripts read GotHit in Update.
+        if (BossEHealth != null)
+        {
+            BossEHealth.GotHit = false;
+        }
+    }
 
     public void PlayCustomLine(AudioClip[] lines)
     {
-        throw new System.NotImplementedException();
+        if (lines.Length > 0)
+        {
+            PlayCustomLine(lines[Random.Range(0, lines.Length)]);
+        }
     }
 
     public void PlayCustomLine(AudioClip line)
     {
-        throw new System.NotImplementedException();
+        BossVoice.clip = line;
+        BossVoice.Play();
     }
 }
