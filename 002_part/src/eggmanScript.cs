@@ -177,6 +177,12 @@ public class eggmanScript : MonoBehaviour
                     }
                     projectilesAmnt++;
                     timeBetweenTimer = timeBetweenFireballs;
+                    // After the last volley it rests coolDownLength, then counts volleys anew.
+                    if (projectilesAmnt >= maxProjectiles)
+                    {
+                        projectilesAmnt = 0;
+                        coolDownTimer = coolDownLength;
+                    }
                     if (currentSPoint > shootingPoints.Length - 1)
                         currentSPoint = 0;
                 }
