@@ -28,6 +28,11 @@ public class BossMainScript : MonoBehaviour
         {
             BossState = BossEggState.Defeated;
         }
+        else if (BossState == BossEggState.Waiting)
+        {
+            // Out of the fight it heals, so the next fight starts from the first phase.
+            BossEHealth.ResetHealth();
+        }
     }
 
     void LateUpdate()
