@@ -11,12 +11,6 @@ namespace Game.Tests
     /// <summary>J62-J65: the orbiting boss, the flame bot, the tank and the jammer's pins.</summary>
     public class BossTests : GameTest
     {
-        static void Set(object target, params object[] fields)
-        {
-            for (int i = 0; i < fields.Length; i += 2)
-                target.GetType().GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, fields[i + 1]);
-        }
-
         static GameObject Child(GameObject parent, string name, bool active = true)
         {
             var go = new GameObject(name);

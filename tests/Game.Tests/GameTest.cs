@@ -61,6 +61,20 @@ namespace Game.Tests
             foreach (var initial in initialStatics) initial.Key.SetValue(null, Copy(initial.Value));
         }
 
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        /// <summary>Sets inspector fields, private ones too, as a scene gives them: name, value, name, value...</summary>
+        protected static void Set(object target, params object[] fieldsAndValues)
+        {
+            for (int i = 0; i < fieldsAndValues.Length; i += 2)
+                target.GetType().GetField((string)fieldsAndValues[i], Any).SetValue(target, fieldsAndValues[i + 1]);
+        }
+
+        protected static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, Any).GetValue(target);
+        }
+
         protected static T Make<T>(string name = null) where T : Component
         {
             return new GameObject(name ?? typeof(T).Name).AddComponent<T>();

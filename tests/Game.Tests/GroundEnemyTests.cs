@@ -10,12 +10,6 @@ namespace Game.Tests
     public class GroundEnemyTests : GameTest
     {
         // What the inspector sets: field name, then value, for each field.
-        static void Set(object target, params object[] fields)
-        {
-            for (int i = 0; i < fields.Length; i += 2)
-                target.GetType().GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, fields[i + 1]);
-        }
-
         static GameObject Child(GameObject parent, string name)
         {
             var go = new GameObject(name);

@@ -12,11 +12,6 @@ namespace Game.Tests
     public class LevelObjectsTests : GameTest
     {
         // What the inspector sets on serialized private fields.
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
         // An object at position, with a sphere trigger of the given radius if there is one.
         static GameObject At(string name, Vector3 position, float trigger = 0f)
         {

@@ -45,11 +45,6 @@ namespace Game.Tests
             return script;
         }
 
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
         static string[] Texts(params TMP_Text[] texts)
         {
             return texts.Select(t => t.text).ToArray();

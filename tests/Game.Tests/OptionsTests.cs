@@ -14,11 +14,6 @@ namespace Game.Tests
     /// <summary>J19 volume, J20 post-processing and player effects, J21 anti-aliasing and view distance, J22 display, J23 camera, J24 input tuning.</summary>
     public class OptionsTests : GameTest
     {
-        static void SetField(object target, string name, object value)
-        {
-            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
         static Slider NewSlider(float min, float max, UnityAction<float> handler, GameObject go = null)
         {
             Slider slider = (go ?? new GameObject("Slider")).AddComponent<Slider>();
@@ -247,8 +242,8 @@ namespace Game.Tests
 
             ViewDistanceChanger changer = Inactive<ViewDistanceChanger>(out GameObject page);
             Slider slider = NewSlider(1f, 20f, changer.onValueChange);
-            SetField(changer, "vDSlider", slider);
-            SetField(changer, "visualValue", Text());
+            Set(changer, "vDSlider", slider);
+            Set(changer, "visualValue", Text());
             page.SetActive(true);
             Assert.Equal(8f, slider.value);
             slider.value = 12f;
@@ -364,8 +359,8 @@ namespace Game.Tests
             changer.m_ChangeType = type;
             changer.ValueMultiplier = multiplier;
             changer.info = Text();
-            SetField(changer, "m_controlSchemeName", "Gamepad");
-            SetField(changer, "m_inputActionName", actions);
+            Set(changer, "m_controlSchemeName", "Gamepad");
+            Set(changer, "m_inputActionName", actions);
             NewSlider(0f, 4f, changer.OnChange, go);
             go.SetActive(true);
             return go.GetComponent<Slider>();
@@ -392,8 +387,8 @@ namespace Game.Tests
 
             InvertToogleScript invert = Inactive<InvertToogleScript>(out GameObject go);
             Toggle toggle = go.AddComponent<Toggle>();
-            SetField(invert, "m_controlSchemeName", "Gamepad");
-            SetField(invert, "m_inputActionName", "Horizontal");
+            Set(invert, "m_controlSchemeName", "Gamepad");
+            Set(invert, "m_inputActionName", "Horizontal");
             toggle.onValueChanged.AddListener(invert.OnToogle);
             go.SetActive(true);
             toggle.isOn = true;

@@ -24,16 +24,6 @@ namespace Game.Tests
         GameObject mainPage;
         EventSystem events;
 
-        static T Get<T>(object target, string field)
-        {
-            return (T)target.GetType().GetField(field, Any).GetValue(target);
-        }
-
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, Any).SetValue(target, value);
-        }
-
         // The inspector's references: every UI text, image, toggle and slider field gets its own.
         static T Fill<T>(T target) where T : Component
         {

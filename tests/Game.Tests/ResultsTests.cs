@@ -16,11 +16,6 @@ namespace Game.Tests
         TextMeshProUGUI counter, release, multiplier, noticeTitle, noticeText;
         GameHandler handler;
 
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
         static TextMeshProUGUI Text() => Make<TextMeshProUGUI>();
 
         static ComboSystemProfileGeneral.ComboRelease Release(int threshold, string name, Color color)

@@ -24,11 +24,6 @@ namespace Game.Tests
         }
 
         // What the inspector does for a [SerializeField] private field.
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
         static string ActiveScene => SceneManager.GetActiveScene().name;
 
         [Fact]

@@ -20,16 +20,6 @@ namespace Game.Tests
         }
 
         // What the inspector does for a [SerializeField] private field.
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, Any).SetValue(target, value);
-        }
-
-        static T Get<T>(object target, string field)
-        {
-            return (T)target.GetType().GetField(field, Any).GetValue(target);
-        }
-
         // What the physics engine does when `other` enters the trigger of `c`'s object.
         static void Touch(Component c, Collider other)
         {
