@@ -142,7 +142,7 @@ public class NeedleNoseBehaviour : MonoBehaviour
         }
 
         //  Calculate the angle opposite to the target's path (theta4)
-        float gamma = Mathf.Asin(Mathf.Sin(alpha) * (targetVelocity.sqrMagnitude) / (projectileSpeed * projectileSpeed * 0.5f));
+        float gamma = Mathf.Asin(Mathf.Sin(alpha) * targetVelocity.magnitude / projectileSpeed);
         //  Now we can calculate the prediction threshold
         return targetPosition + targetVelocity * to.magnitude / Mathf.Sin(Mathf.PI - alpha - gamma) * Mathf.Sin(gamma) / targetVelocity.magnitude;
     }
