@@ -258,5 +258,153 @@ namespace Game.Tests
             Assert.Equal(4, Copies("Bomb").Length);
             Assert.Empty(EngineHost.Exceptions);
         }
+
+        [Fact]
+        public void RexonLooksAtAndShootsASeenPlayerBetweenItsRangesOnly()
+        {
+            PlayerBhysics player = Player(new Vector3(10, 0, 10));
+            GameObject go = At("Rexon", Vector3.zero);
+            go.SetActive(false);
+            RexonController rexon = go.AddComponent<RexonController>();
+            Transform head = At("Head", new Vector3(0, 5, 0), go.transform).transform;
+            Transform[] neck = { At("N1", Vector3.up, go.transform).transform, At("N2", Vector3.up * 3, go.transform).transform };
+            rexon.Gun = Gun(new Vector3(0, 5, 0), null, Pellet<PelletController>(0), "fireRate", 10f);
+            Set(rexon, "Head", head, "neck", neck, "neckBase", go.transform, "neckRotationSpeed", 2f, "rayMask", (LayerMask)(1 << 9));
+            go.SetActive(true);
+
+            // Too close: seen and watched, not shot.
+            EngineHost.RunFor(1f);
+            Assert.Empty(Copies("Pellet"));
+            Assert.True(head.forward.x > 0.3f && neck[1].forward.x > neck[0].forward.x && neck[0].forward.x > 0);
+            player.transform.position = new Vector3(50, 0, 50);
+            EngineHost.RunFor(0.1f);
+            Assert.Single(Copies("Pellet"));
+            Assert.Equal(player.transform, rexon.Gun.target);
+            Vector3 toPlayer = (player.transform.position + Vector3.up - rexon.Gun.transform.position).normalized;
+            Assert.True(Vector3.Dot(Copies("Pellet")[0].GetComponent<Rigidbody>().velocity.normalized, toPlayer) > 0.999f);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void OrbinautSpinsBoostsItsSpikesOutAndBackAndSlidesAtItsHeightToANearPlayer()
+        {
+            Player(new Vector3(20, 5, 0));
+            GameObject go = At("Orbinaut", Vector3.zero);
+            go.SetActive(false);
+            go.AddComponent<AudioSource>().clip = new AudioClip("Voice", 1);
+            OrbinautControl orb = go.AddComponent<OrbinautControl>();
+            orb.SpikePool = At("Pool", Vector3.zero, go.transform);
+            Transform spike = At("Spike", new Vector3(2, 0, 0), orb.SpikePool.transform).transform;
+            orb.RotateSpeed = new Vector3(0, 90, 0);
+            orb.RandomRange = new Vector2(1, 1);
+            orb.step = 4;
+            go.SetActive(true);
+
+            EngineHost.RunFor(0.5f);
+            Assert.Equal(2f, spike.localPosition.x, 3);
+            Assert.InRange(orb.SpikePool.transform.localEulerAngles.y, 40f, 50f);
+            EngineHost.RunFor(1f);
+            Assert.Equal(new Vector3(0, 270, 0), orb.RotateSpeed);
+            Assert.True(spike.localPosition.x > 2.05f && go.GetComponent<AudioSource>().isPlaying);
+            EngineHost.RunFor(0.9f);
+            Assert.Equal(new Vector3(0, 90, 0), orb.RotateSpeed);
+            Assert.InRange(spike.localPosition.x, 1.98f, 2.02f);
+            Assert.True(go.transform.position.y == 0 && go.transform.position.x > 9 && go.transform.position.x < 10);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void UniUniReleasesHomingSpikesThatBlowUpPastThePlayerAndBacksOffWhenMostAreGone()
+        {
+            PlayerBhysics player = Player(new Vector3(0, 0, 25));
+            player.gameObject.AddComponent<SphereCollider>().radius = 3;
+            GameObject go = At("UniUni", Vector3.zero);
+            go.SetActive(false);
+            UniUniControl uni = go.AddComponent<UniUniControl>();
+            uni.SpikePool = At("Pool", Vector3.zero, go.transform);
+            uni.Spikes = new Transform[3];
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject spike = At("Spike", new Vector3(i - 1, 0, 1), uni.SpikePool.transform);
+                spike.AddComponent<Rigidbody>().useGravity = false;
+                spike.AddComponent<AudioSource>().clip = new AudioClip("Whoosh", 1);
+                FlyingSpike flying = spike.AddComponent<FlyingSpike>();
+                flying.enabled = false;
+                flying.speed = 30;
+                flying.damping = 10;
+                flying.hellfireDist = 4;
+                flying.explosion = Prefab("Boom");
+                flying.CollidableLayers = 1 << 9;
+                uni.Spikes[i] = spike.transform;
+            }
+            uni.FireRatio = 1;
+            uni.step = 2;
+            go.SetActive(true);
+
+            Frames(2);
+            FlyingSpike first = uni.Spikes[0].GetComponent<FlyingSpike>();
+            Assert.True(first.enabled && first.transform.parent == null && !uni.Spikes[1].GetComponent<FlyingSpike>().enabled);
+            EngineHost.RunFor(0.5f);
+            Assert.True(Vector3.Dot(first.GetComponent<Rigidbody>().velocity, Vector3.forward) > 20);
+            Assert.True(go.transform.position.z > 0.9f);
+            EngineHost.RunFor(0.6f);
+            Assert.True(first == null);
+            Assert.Single(Copies("Boom"));
+            Assert.True(uni.Spikes[1].GetComponent<FlyingSpike>().enabled);
+            float closest = go.transform.position.z;
+            EngineHost.RunFor(0.5f);
+            Assert.True(go.transform.position.z < closest);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        static NeedleNoseBehaviour Needle()
+        {
+            Spline path = At("Path", new Vector3(0, 50, 0)).AddComponent<Spline>();
+            path.nodes.Add(new SplineNode(Vector3.zero));
+            path.nodes.Add(new SplineNode(new Vector3(300, 0, 0)));
+            GameObject go = At("Needle", new Vector3(0, 50, 0));
+            go.AddComponent<Rigidbody>().useGravity = false;
+            NeedleNoseBehaviour needle = go.AddComponent<NeedleNoseBehaviour>();
+            needle.PatrolingPath = path;
+            needle.BaliscticSmoke = go.AddComponent<ParticleSystem>();
+            needle.GroundDetection = 1 << 8;
+            return needle;
+        }
+
+        [Fact]
+        public void NeedleNosePatrolsItsPathThenDivesAtANearPlayerAndSticksInTheGround()
+        {
+            Ground();
+            PlayerBhysics player = Player(new Vector3(0, 0, 400));
+            player.Resources.CharacterAnimator = player.gameObject.AddComponent<Animator>();
+            NeedleNoseBehaviour needle = Needle();
+
+            EngineHost.RunFor(1f);
+            Assert.InRange(needle.transform.position.x, 40f, 60f);
+            Assert.True(needle.transform.forward.x > 0.99f && !needle.BaliscticSmoke.isPlaying);
+            player.transform.position = new Vector3(100, 0, 100);
+            EngineHost.RunFor(0.5f);
+            Assert.True(needle.BaliscticSmoke.isPlaying && needle.GetComponent<Rigidbody>().velocity.magnitude > 50);
+            EngineHost.RunFor(3f);
+            Assert.Equal(Vector3.zero, needle.GetComponent<Rigidbody>().velocity);
+            Assert.Equal(0f, needle.transform.position.y, 3);
+            Assert.True(needle.transform.forward.y <= -0.44f);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        // L7: the intercept angle took v²/(s²/2) where the law of sines takes v/s; past about 113 u/s
+        // its Asin gave NaN and the needle steered to the world's forward instead of the player.
+        [Fact]
+        public void NeedleNoseLeadsAFastCrossingPlayer()
+        {
+            Ground();
+            PlayerBhysics player = Player(new Vector3(0, 0, 150), new Vector3(130, 0, 0));
+            player.Resources.CharacterAnimator = player.gameObject.AddComponent<Animator>();
+            NeedleNoseBehaviour needle = Needle();
+
+            EngineHost.RunFor(0.5f);
+            Assert.True(needle.transform.forward.x > 0.3f);
+            Assert.Empty(EngineHost.Exceptions);
+        }
     }
 }
