@@ -41,9 +41,9 @@ public class BombControl : MonoBehaviour
         }
         else
         {
-            // Compares 80% of the absolute detonation time with the clock. With detonation at 100
-            // s, slow blinking runs until 80 s, then blinks five times faster.
-            if ((detonationTime * 0.8f) > Time.time && blinking==false)
+            // Slow blinking for the first 80% of the fuse, e.g. 8 s of a 10 s fuse, then five
+            // times faster.
+            if ((detonationTime - FuseTime * 0.2f) > Time.time && blinking==false)
             {
                 if(Blink != null)
                 { StartCoroutine(BombBlink(BlinkingTime)); }
