@@ -9,13 +9,6 @@ namespace Game.Tests
     /// <summary>J48-J56, J59, J61, J69: guns, turrets, the aerial and special enemies, hazards.</summary>
     public class HazardTests : GameTest
     {
-        // The inspector's values: field name, then value.
-        static void Set(object target, params object[] fields)
-        {
-            for (int i = 0; i < fields.Length; i += 2)
-                target.GetType().GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, fields[i + 1]);
-        }
-
         static GameObject At(string name, Vector3 position, Transform parent = null, bool active = true)
         {
             var go = new GameObject(name);
