@@ -57,7 +57,6 @@ namespace UnityEngine
             Input.mousePosition = position;
         }
 
-        #region Pointer over UI (menus)
         /// <summary>Moves the pointer onto a UI object: as the input module does, its active EventTriggers get OnPointerEnter.</summary>
         public static void PointerEnter(GameObject target)
         {
@@ -67,7 +66,6 @@ namespace UnityEngine
                 if (trigger.isActiveAndEnabled) trigger.OnPointerEnter(data);
             }
         }
-        #endregion
 
         /// <summary>The folder behind Application.persistentDataPath.</summary>
         public static string DataPath
@@ -93,7 +91,6 @@ namespace UnityEngine
             get { return Application.quitRequested; }
         }
 
-        #region Gizmos (scene view)
         /// <summary>Does what the editor's scene view does on a repaint: calls OnDrawGizmos on every enabled component of the active objects. The drawing itself does nothing here.</summary>
         public static void DrawGizmos()
         {
@@ -102,7 +99,6 @@ namespace UnityEngine
                 if (b.enabled) Engine.Invoke(b, "OnDrawGizmos");
             }
         }
-        #endregion
 
         /// <summary>Exceptions the scripts' callbacks threw; the engine logs them and goes on.</summary>
         public static IReadOnlyList<Exception> Exceptions
