@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// An enemy's or boss's health. The behaviour scripts read GotHit and clear it themselves.
+/// An enemy's or boss's health. DealDamage sets GotHit; the behaviour scripts read it.
 /// </summary>
 public class EnemyHealth : MonoBehaviour
 {

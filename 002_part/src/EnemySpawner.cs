@@ -7,20 +7,18 @@ public class EnemySpawner : MonoBehaviour
 {
     public GameObject Enemy;
 
-    public bool spawned;
     public GameObject Enemyed;
+
+    // A knocked-out enemy destroys itself, and then none is out.
+    public bool spawned
+    {
+        get { return Enemyed != null; }
+    }
 
     private void Start()
     {
         Enemyed = Instantiate(Enemy, transform.position, transform.rotation);
         // The enemy kept in the scene is an inactive template; its copy is the live one.
         Enemyed.SetActive(true);
-        spawned = true;
-    }
-
-    private void Update()
-    {
-        // A knocked-out enemy destroys itself, and then none is out.
-        spawned = Enemyed != null;
     }
 }

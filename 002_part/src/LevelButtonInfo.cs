@@ -54,7 +54,8 @@ public class LevelButtonInfo : MonoBehaviour
         // The statics are set before LoadStage so the loaded level can read them.
         GameHandler.CurrentLevel = LevelToGo;
         GameHandler.ChallengeNo = ChallengeID;
-        // As CheckAvaliability reads it: ID n starts challenge n, and ID 0 the time attack the story unlocks.
+        // ID n >= 1 starts challenge n, unlocked by challenge n - 1; ID 0 is taken as the time
+        // attack, unlocked by the story.
         GameHandler.CurrentGamemode = ChallengeID > 0 ? GameHandler.GameMode.Challenge : GameHandler.GameMode.TimeAttack;
         levelSelector.Mission = ChallengeID;
         levelSelector.SelectInfo(ChallengeInfo);

@@ -3,9 +3,6 @@ namespace Luminosity.IO
 {
     public enum GamepadIndex
     {
-        GamepadOne,
-        GamepadTwo,
-        GamepadThree,
-        GamepadFour
+        GamepadOne
     }
 }

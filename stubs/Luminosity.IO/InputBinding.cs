@@ -10,7 +10,6 @@ namespace Luminosity.IO
         /// <summary>The host's named axis or button this binding reads; when empty, it reads the keys below.</summary>
         public string Control;
         public KeyCode Positive;
-        public KeyCode Negative;
 
         public float DeadZone { get; set; }
         public float Sensitivity { get; set; } = 1f;
@@ -20,7 +19,7 @@ namespace Luminosity.IO
         public float GetAxis()
         {
             float raw = string.IsNullOrEmpty(Control)
-                ? (Input.GetKey(Positive) ? 1f : 0f) - (Input.GetKey(Negative) ? 1f : 0f)
+                ? (Input.GetKey(Positive) ? 1f : 0f)
                 : Input.GetAxis(Control);
             if (Mathf.Abs(raw) < DeadZone)
             {

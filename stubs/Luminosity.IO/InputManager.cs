@@ -7,7 +7,7 @@ namespace Luminosity.IO
     // The static members are declared directly on this class: PhotoMode imports them with "using static".
     public class InputManager : MonoBehaviour
     {
-        /// <summary>Player One uses the first scheme, player Two the second, and so on.</summary>
+        /// <summary>Player One uses the first scheme.</summary>
         public List<ControlScheme> ControlSchemes = new List<ControlScheme>();
 
         private static InputManager m_instance;

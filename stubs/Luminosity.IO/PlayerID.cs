@@ -3,9 +3,6 @@ namespace Luminosity.IO
 {
     public enum PlayerID
     {
-        One,
-        Two,
-        Three,
-        Four
+        One
     }
 }

@@ -229,11 +229,6 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine(message);
-        }
-
         public static void LogError(object message)
         {
             Console.Error.WriteLine(message);

@@ -19,10 +19,6 @@ namespace Luminosity.IO.Examples
             MenuPage current = null;
             foreach (MenuPage page in m_pages)
             {
-                if (page == null)
-                {
-                    continue;
-                }
                 if (target == null && page.ID == id)
                 {
                     target = page;
@@ -35,7 +31,7 @@ namespace Luminosity.IO.Examples
 
             if (target == null)
             {
-                Debug.LogWarning("MainMenu has no page with the ID '" + id + "'.");
+                Debug.Log("MainMenu has no page with the ID '" + id + "'.");
                 return;
             }
 
@@ -45,7 +41,7 @@ namespace Luminosity.IO.Examples
             }
             foreach (MenuPage page in m_pages)
             {
-                if (page != null && page != target)
+                if (page != target)
                 {
                     page.gameObject.SetActive(false);
                 }
