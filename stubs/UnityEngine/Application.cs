@@ -46,30 +46,22 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         static readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        static readonly Dictionary<string, string> strings = new Dictionary<string, string>();
 
         internal static void Reset()
         {
             ints.Clear();
             floats.Clear();
-            strings.Clear();
         }
 
         static void Remove(string key)
         {
             ints.Remove(key);
             floats.Remove(key);
-            strings.Remove(key);
         }
 
         public static bool HasKey(string key)
         {
-            return ints.ContainsKey(key) || floats.ContainsKey(key) || strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Remove(key);
+            return ints.ContainsKey(key) || floats.ContainsKey(key);
         }
 
         public static void SetInt(string key, int value)
@@ -84,12 +76,6 @@ namespace UnityEngine
             floats[key] = value;
         }
 
-        public static void SetString(string key, string value)
-        {
-            Remove(key);
-            strings[key] = value;
-        }
-
         public static int GetInt(string key, int defaultValue = 0)
         {
             return ints.TryGetValue(key, out int value) ? value : defaultValue;
@@ -99,15 +85,6 @@ namespace UnityEngine
         {
             return floats.TryGetValue(key, out float value) ? value : defaultValue;
         }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return strings.TryGetValue(key, out string value) ? value : defaultValue;
-        }
-
-        public static void Save()
-        {
-        }
     }
 
     public static class JsonUtility
@@ -116,14 +93,7 @@ namespace UnityEngine
 
         public static string ToJson(object obj)
         {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null) return "";
-            var settings = new JsonSerializerOptions(options) { WriteIndented = prettyPrint };
-            return JsonSerializer.Serialize(obj, obj.GetType(), settings);
+            return JsonSerializer.Serialize(obj, obj.GetType(), options);
         }
 
         public static T FromJson<T>(string json)
@@ -207,8 +177,7 @@ namespace UnityEngine
     public enum CursorLockMode
     {
         None,
-        Locked,
-        Confined
+        Locked
     }
 
     public static class Cursor
@@ -229,11 +198,6 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void LogError(object message)
-        {
-            Console.Error.WriteLine(message);
-        }
-
         public static void LogException(Exception exception)
         {
             Console.Error.WriteLine(exception);
@@ -248,10 +212,6 @@ namespace UnityEngine
         }
 
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color)
         {
         }
     }
@@ -301,10 +261,6 @@ namespace UnityEngine
         public SpaceAttribute()
         {
         }
-
-        public SpaceAttribute(float height)
-        {
-        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -326,10 +282,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class TextAreaAttribute : PropertyAttribute
     {
-        public TextAreaAttribute()
-        {
-        }
-
         public TextAreaAttribute(int minLines, int maxLines)
         {
         }
@@ -345,14 +297,6 @@ namespace UnityEngine
     {
         public string fileName { get; set; }
         public string menuName { get; set; }
-        public int order { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type requiredComponent)
-        {
-        }
-    }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
         static float fixedAccumulator;
 
@@ -35,7 +35,6 @@ namespace UnityEngine
             foreach (GameObject go in LiveObjects())
             {
                 if (!go.activeInHierarchy) continue;
-                if (go is T self) yield return self;
                 foreach (T c in go.GetComponents<T>()) yield return c;
             }
         }
@@ -69,8 +68,7 @@ namespace UnityEngine
             object[] args = method.GetParameters().Length == 1 ? new[] { argument } : null;
             try
             {
-                object result = method.Invoke(target, args);
-                if (result is IEnumerator routine && target is MonoBehaviour mb) StartCoroutine(mb, routine, null);
+                method.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
@@ -91,7 +89,7 @@ namespace UnityEngine
                 b.awoken = true;
                 Invoke(b, "Awake");
             }
-            if (b.enabled && !b.onEnabled && !b.destroyed && b.gameObject.activeInHierarchy) Enable(b);
+            if (b.enabled && !b.onEnabled) Enable(b);
         }
 
         internal static void Enable(Behaviour b)
@@ -107,16 +105,9 @@ namespace UnityEngine
             Invoke(b, "OnDisable");
         }
 
-        static List<Behaviour> Behaviours(GameObject root)
-        {
-            var list = new List<Behaviour>();
-            foreach (Behaviour b in root.GetComponentsInChildren<Behaviour>(true)) list.Add(b);
-            return list;
-        }
-
         internal static void Activate(GameObject go)
         {
-            foreach (Behaviour b in Behaviours(go))
+            foreach (Behaviour b in go.GetComponentsInChildren<Behaviour>(true))
             {
                 if (b.gameObject.activeInHierarchy && !b.destroyed) Wake(b);
             }
@@ -124,7 +115,7 @@ namespace UnityEngine
 
         internal static void Deactivate(GameObject go)
         {
-            foreach (Behaviour b in Behaviours(go))
+            foreach (Behaviour b in go.GetComponentsInChildren<Behaviour>(true))
             {
                 if (!b.gameObject.activeInHierarchy) continue;
                 Disable(b);
@@ -136,16 +127,7 @@ namespace UnityEngine
 
         static List<Behaviour> Running()
         {
-            var list = new List<Behaviour>();
-            foreach (GameObject go in LiveObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                foreach (Component c in go.components.ToArray())
-                {
-                    if (c is Behaviour b && b.enabled && b.awoken && !b.destroyed) list.Add(b);
-                }
-            }
-            return list;
+            return new List<Behaviour>(FindAll<Behaviour>());
         }
 
         static void Call(string name, bool startedOnly)
@@ -198,7 +180,7 @@ namespace UnityEngine
                 Debug.Log("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, root = routine, methodName = methodName };
+            var c = new Coroutine { owner = owner, methodName = methodName };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
@@ -225,8 +207,6 @@ namespace UnityEngine
                     return Time.time >= c.resumeAt;
                 case CustomYieldInstruction custom:
                     return !custom.keepWaiting;
-                case Coroutine other:
-                    return other.done || other.stopped;
                 default:
                     return true;
             }
@@ -284,18 +264,18 @@ namespace UnityEngine
 
         // Destruction
 
-        internal static void ScheduleDestroy(Object obj, float delay)
+        internal static void ScheduleDestroy(Object obj)
         {
-            pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+            pendingDestroys.Add(obj);
         }
 
         static void RunDestroys()
         {
-            foreach (var pending in pendingDestroys.ToArray())
+            Object[] pending = pendingDestroys.ToArray();
+            pendingDestroys.Clear();
+            foreach (Object obj in pending)
             {
-                if (pending.Value > Time.time) continue;
-                pendingDestroys.Remove(pending);
-                if (pending.Key) DestroyNow(pending.Key);
+                if (obj) DestroyNow(obj);
             }
         }
 
@@ -346,11 +326,11 @@ namespace UnityEngine
             fixedAccumulator = 0f;
         }
 
-        internal static void UnloadScene(Scene scene)
+        internal static void UnloadScene(string scene)
         {
             foreach (GameObject go in LiveObjects())
             {
-                if (go.transform.parent == null && go.scene == scene) DestroyNow(go);
+                if (go.transform.parent == null && go.scene.name == scene) DestroyNow(go);
             }
         }
 
@@ -358,17 +338,9 @@ namespace UnityEngine
 
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
         {
-            if (original is ScriptableObject asset)
-            {
-                var copy = (ScriptableObject)Activator.CreateInstance(asset.GetType(), true);
-                var assetMap = new Dictionary<object, object>();
-                Serializer.CopyFields(asset, copy, assetMap, true);
-                copy.name = asset.name + "(Clone)";
-                return copy;
-            }
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>();
-            GameObject clone = CloneHierarchy(source, map, parent);
+            GameObject clone = CloneHierarchy(source, map);
             clone.name = source.name + "(Clone)";
             if (parent != null) clone.transform.SetParent(parent, false);
             if (position.HasValue) clone.transform.position = position.Value;
@@ -381,7 +353,7 @@ namespace UnityEngine
             return original is GameObject ? clone : (Object)map[original];
         }
 
-        static GameObject CloneHierarchy(GameObject source, Dictionary<object, object> map, Transform parent)
+        static GameObject CloneHierarchy(GameObject source, Dictionary<object, object> map)
         {
             var clone = new GameObject(source.name);
             map[source] = clone;
@@ -409,7 +381,7 @@ namespace UnityEngine
             }
             foreach (Transform child in st.children)
             {
-                GameObject childClone = CloneHierarchy(child.gameObject, map, null);
+                GameObject childClone = CloneHierarchy(child.gameObject, map);
                 childClone.transform.SetParent(ct, false);
             }
             return clone;

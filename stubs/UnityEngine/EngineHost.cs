@@ -60,7 +60,7 @@ namespace UnityEngine
         /// <summary>Moves the pointer onto a UI object: as the input module does, its active EventTriggers get OnPointerEnter.</summary>
         public static void PointerEnter(GameObject target)
         {
-            var data = new EventSystems.PointerEventData(EventSystems.EventSystem.current);
+            var data = new EventSystems.PointerEventData();
             foreach (EventSystems.EventTrigger trigger in target.GetComponents<EventSystems.EventTrigger>())
             {
                 if (trigger.isActiveAndEnabled) trigger.OnPointerEnter(data);

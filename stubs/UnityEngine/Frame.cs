@@ -119,26 +119,21 @@ namespace UnityEngine
             return keys.Contains(KeyCode.Mouse0 + button);
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return keysDown.Contains(KeyCode.Mouse0 + button);
-        }
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-        Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+        None,
+        Backspace,
+        Return,
+        Escape,
+        Space,
+        G,
+        I,
+        O,
+        LeftControl,
+        LeftAlt,
+        Mouse0, Mouse1, Mouse2
     }
 
     public class YieldInstruction

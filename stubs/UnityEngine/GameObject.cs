@@ -15,10 +15,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -27,10 +23,6 @@ namespace UnityEngine
             ownTransform = rect ? new RectTransform() : new Transform();
             Attach(ownTransform);
             Engine.Register(this);
-            foreach (Type type in components)
-            {
-                if (!typeof(Transform).IsAssignableFrom(type)) AddComponent(type);
-            }
         }
 
         public Transform transform
@@ -185,7 +177,7 @@ namespace UnityEngine
             {
                 if (!t.gameObject.activeInHierarchy) continue;
                 T found = t.gameObject.GetComponent<T>();
-                if (found != null && !found.Equals(null)) return found;
+                if (found != null) return found;
             }
             return default(T);
         }

@@ -18,13 +18,11 @@ namespace UnityEngine
         public float time
         {
             get { return m_Time; }
-            set { m_Time = value; }
         }
 
         public float value
         {
             get { return m_Value; }
-            set { m_Value = value; }
         }
     }
 
@@ -43,13 +41,13 @@ namespace UnityEngine
 
         public AnimationCurve(params Keyframe[] keys)
         {
-            m_Keys = keys == null ? new Keyframe[0] : (Keyframe[])keys.Clone();
+            m_Keys = (Keyframe[])keys.Clone();
             System.Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
         }
 
         public float Evaluate(float time)
         {
-            if (m_Keys == null || m_Keys.Length == 0)
+            if (m_Keys.Length == 0)
             {
                 return 0f;
             }
@@ -124,12 +122,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value)
         {
             m_Floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            float value;
-            return m_Floats.TryGetValue(name, out value) ? value : 0f;
         }
 
         public void SetBool(string name, bool value)
@@ -285,7 +277,6 @@ namespace UnityEngine
             public float constant
             {
                 get { return m_Constant; }
-                set { m_Constant = value; }
             }
 
             public static implicit operator MinMaxCurve(float constant)
@@ -339,10 +330,7 @@ namespace UnityEngine
 
         public void Emit(int count)
         {
-            if (count > 0)
-            {
-                m_EmittedCount += count;
-            }
+            m_EmittedCount += count;
         }
     }
 
@@ -360,19 +348,9 @@ namespace UnityEngine
     {
         private Vector3[] m_Positions = { new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 1f) };
 
-        public int positionCount
-        {
-            get { return m_Positions.Length; }
-            set { System.Array.Resize(ref m_Positions, Mathf.Max(value, 0)); }
-        }
-
-        // An index outside positionCount is ignored, as the engine does after logging it.
         public void SetPosition(int index, Vector3 position)
         {
-            if (index >= 0 && index < m_Positions.Length)
-            {
-                m_Positions[index] = position;
-            }
+            m_Positions[index] = position;
         }
 
         public Vector3 GetPosition(int index)
@@ -410,17 +388,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private Dictionary<string, Vector2> m_TextureOffsets = new Dictionary<string, Vector2>();
-
         public void SetTextureOffset(string name, Vector2 value)
         {
-            m_TextureOffsets[name] = value;
-        }
-
-        public Vector2 GetTextureOffset(string name)
-        {
-            Vector2 value;
-            return m_TextureOffsets.TryGetValue(name, out value) ? value : new Vector2(0f, 0f);
         }
     }
 

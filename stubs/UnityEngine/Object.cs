@@ -18,11 +18,6 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.destroyed;
@@ -62,19 +57,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            if (IsNull(obj)) return;
-            Engine.ScheduleDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj)) return;
-            Engine.DestroyNow(obj);
+            if (!IsNull(obj)) Engine.ScheduleDestroy(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -151,11 +134,6 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
-        public T[] GetComponents<T>()
-        {
-            return owner.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return owner.GetComponentInChildren<T>(includeInactive);
@@ -205,7 +183,6 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            if (routine == null) throw new NullReferenceException("routine is null");
             return Engine.StartCoroutine(this, routine, null);
         }
 
@@ -226,11 +203,6 @@ namespace UnityEngine
             if (routine != null) routine.stopped = true;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, c => c.root == routine);
-        }
-
         public void StopCoroutine(string methodName)
         {
             Engine.StopCoroutines(this, c => c.methodName == methodName);
@@ -239,11 +211,6 @@ namespace UnityEngine
         public void StopAllCoroutines()
         {
             Engine.StopCoroutines(this, c => true);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 
@@ -254,8 +221,6 @@ namespace UnityEngine
             T asset = (T)Activator.CreateInstance(typeof(T), true);
             asset.name = "";
             Serializer.FillDefaults(asset);
-            Engine.Invoke(asset, "Awake");
-            Engine.Invoke(asset, "OnEnable");
             return asset;
         }
     }
@@ -263,7 +228,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingOn;

@@ -14,12 +14,6 @@ namespace UnityEngine
     {
         private int m_Mask;
 
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
         public static implicit operator int(LayerMask mask)
         {
             return mask.m_Mask;
@@ -62,8 +56,6 @@ namespace UnityEngine
         public Vector3 center = new Vector3(0f, 0f, 0f);
         public float height = 2f;
         public float radius = 0.5f;
-        // The axis of the height: 0 is X, 1 is Y, 2 is Z.
-        public int direction = 1;
     }
 
     public sealed class MeshCollider : Collider
@@ -93,20 +85,6 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; internal set; }
-
-        // The hit Rigidbody's Transform, or else the hit collider's.
-        public Transform transform
-        {
-            get
-            {
-                if (collider == null)
-                {
-                    return null;
-                }
-                Rigidbody body = collider.attachedRigidbody;
-                return body != null ? body.transform : collider.transform;
-            }
-        }
     }
 
     public class Collision
@@ -122,25 +100,6 @@ namespace UnityEngine
         {
             get { return m_Collider; }
         }
-
-        // The hit Rigidbody's object, or else the hit collider's.
-        public GameObject gameObject
-        {
-            get
-            {
-                Rigidbody body = m_Collider.attachedRigidbody;
-                return body != null ? body.gameObject : m_Collider.gameObject;
-            }
-        }
-
-        public Transform transform
-        {
-            get
-            {
-                Rigidbody body = m_Collider.attachedRigidbody;
-                return body != null ? body.transform : m_Collider.transform;
-            }
-        }
     }
 
     public static class Physics
@@ -148,13 +107,7 @@ namespace UnityEngine
         // Every layer but "Ignore Raycast" (2).
         public const int DefaultRaycastLayers = ~(1 << 2);
 
-        private static Vector3 s_Gravity = new Vector3(0f, -9.81f, 0f);
-
-        public static Vector3 gravity
-        {
-            get { return s_Gravity; }
-            set { s_Gravity = value; }
-        }
+        public static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
         #region Simulation
         // A touching pair from the last step and whether it was a trigger contact.
@@ -169,7 +122,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_Contacts.Clear();
-            s_Gravity = new Vector3(0f, -9.81f, 0f);
         }
 
         // One fixed step: moves the bodies, then raises Enter, Stay and Exit for the pairs that touch.
@@ -181,13 +133,9 @@ namespace UnityEngine
                 body.pendingForce = Vector3.zero;
                 if (body.isKinematic) continue;
                 // Unit mass: a force adds force * step to the velocity.
-                body.velocity += ((body.useGravity ? s_Gravity : Vector3.zero) + force) * step;
+                body.velocity += ((body.useGravity ? gravity : Vector3.zero) + force) * step;
                 Transform t = body.transform;
                 t.position += body.velocity * step;
-                if (!body.freezeRotation && body.angularVelocity != Vector3.zero)
-                {
-                    t.rotation = Quaternion.AngleAxis(body.angularVelocity.magnitude * step * Mathf.Rad2Deg, body.angularVelocity) * t.rotation;
-                }
             }
 
             var colliders = new List<Collider>();
@@ -280,11 +228,9 @@ namespace UnityEngine
                     s.radius = Mathf.Abs(sphere.radius) * Mathf.Max(scale.x, Mathf.Max(scale.y, scale.z));
                     return true;
                 case CapsuleCollider capsule:
-                    Vector3 axis = Axis(capsule.direction);
-                    Vector3 across = Vector3.Scale(scale, Vector3.one - axis);
                     s.center = t.TransformPoint(capsule.center);
-                    s.radius = Mathf.Abs(capsule.radius) * Mathf.Max(across.x, Mathf.Max(across.y, across.z));
-                    s.half = axis * Mathf.Max(0f, Mathf.Abs(capsule.height) * Get(scale, capsule.direction) * 0.5f - s.radius);
+                    s.radius = Mathf.Abs(capsule.radius) * Mathf.Max(scale.x, scale.z);
+                    s.half = Vector3.up * Mathf.Max(0f, Mathf.Abs(capsule.height) * scale.y * 0.5f - s.radius);
                     return true;
             }
             return false;

@@ -51,7 +51,7 @@ namespace UnityEngine
             if (depth > 7 || IsStub(target.GetType())) return;
             foreach (FieldInfo f in AllFields(target.GetType()))
             {
-                if (!IsSerialized(f) || IsStub(f.DeclaringType)) continue;
+                if (!IsSerialized(f)) continue;
                 Type t = f.FieldType;
                 object value = f.GetValue(target);
                 if (value != null)
@@ -77,16 +77,7 @@ namespace UnityEngine
             {
                 if (f.IsLiteral || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                 if (!allFields && !IsSerialized(f)) continue;
-                if (allFields && f.IsInitOnly && !IsList(f.FieldType)) continue;
-                object value = f.GetValue(source);
-                if (allFields && f.IsInitOnly)
-                {
-                    var list = (IList)f.GetValue(target);
-                    list.Clear();
-                    foreach (object item in (IList)value) list.Add(CopyValue(item, map, true));
-                    continue;
-                }
-                f.SetValue(target, CopyValue(value, map, allFields));
+                f.SetValue(target, CopyValue(f.GetValue(source), map, allFields));
             }
         }
 

@@ -117,25 +117,21 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
         }
 
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
-            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
         }
 
         public Vector3 right
         {
             get { return rotation * Vector3.right; }
-            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
         }
 
         public Vector3 TransformPoint(Vector3 point)
@@ -149,16 +145,6 @@ namespace UnityEngine
             Vector3 inParent = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
             Vector3 unrotated = Quaternion.Inverse(localRotation) * (inParent - localPosition);
             return new Vector3(Divide(unrotated.x, localScale.x), Divide(unrotated.y, localScale.y), Divide(unrotated.z, localScale.z));
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
         }
 
         public void Translate(Vector3 translation, Space relativeTo = Space.Self)
@@ -183,29 +169,10 @@ namespace UnityEngine
             LookAt(target.position, Vector3.up);
         }
 
-        public void LookAt(Transform target, Vector3 worldUp)
-        {
-            LookAt(target.position, worldUp);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
-        }
-
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 direction = worldPosition - position;
             if (direction != Vector3.zero) rotation = Quaternion.LookRotation(direction, worldUp);
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform)
-            {
-                if (t == other) return true;
-            }
-            return false;
         }
     }
 
@@ -216,7 +183,7 @@ namespace UnityEngine
 
         public Rect rect
         {
-            get { return new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y); }
+            get { return new Rect { height = sizeDelta.y }; }
         }
     }
 }

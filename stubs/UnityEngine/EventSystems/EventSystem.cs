@@ -10,7 +10,7 @@ namespace UnityEngine.EventSystems
         /// <summary>The last EventSystem enabled; null once it is disabled or destroyed.</summary>
         public static EventSystem current
         {
-            get { return s_Current != null ? s_Current : null; }
+            get { return s_Current; }
         }
 
         public GameObject currentSelectedGameObject
@@ -25,21 +25,9 @@ namespace UnityEngine.EventSystems
                 return;
             }
 
-            BaseEventData eventData = new BaseEventData(this);
-            GameObject previous = m_CurrentSelected;
-            if (previous != null && previous.activeInHierarchy)
-            {
-                foreach (EventTrigger trigger in previous.GetComponents<EventTrigger>())
-                {
-                    if (trigger.isActiveAndEnabled)
-                    {
-                        trigger.OnDeselect(eventData);
-                    }
-                }
-            }
-
+            BaseEventData eventData = new BaseEventData();
             m_CurrentSelected = selected;
-            if (selected != null && selected.activeInHierarchy)
+            if (selected != null)
             {
                 foreach (EventTrigger trigger in selected.GetComponents<EventTrigger>())
                 {

@@ -7,15 +7,7 @@ namespace UnityEngine.EventSystems
         {
         }
 
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-        }
-
         public virtual void OnSelect(BaseEventData eventData)
-        {
-        }
-
-        public virtual void OnDeselect(BaseEventData eventData)
         {
         }
     }

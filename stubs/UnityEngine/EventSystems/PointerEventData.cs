@@ -3,8 +3,5 @@ namespace UnityEngine.EventSystems
 {
     public class PointerEventData : BaseEventData
     {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-        {
-        }
     }
 }

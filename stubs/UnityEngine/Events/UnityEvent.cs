@@ -6,7 +6,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction<T0>(T0 arg0);
 
-    [Serializable]
     public class UnityEvent<T0>
     {
         private readonly List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
@@ -14,11 +13,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             m_Listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_Listeners.Remove(call);
         }
 
         public void Invoke(T0 arg0)

@@ -23,49 +23,16 @@ namespace UnityEngine.SceneManagement
         {
             get { return sceneName != null && SceneManager.loaded.Contains(sceneName); }
         }
-
-        public bool IsValid()
-        {
-            return sceneName != null;
-        }
-
-        public static bool operator ==(Scene a, Scene b)
-        {
-            return a.sceneName == b.sceneName;
-        }
-
-        public static bool operator !=(Scene a, Scene b)
-        {
-            return a.sceneName != b.sceneName;
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Scene s && s == this;
-        }
-
-        public override int GetHashCode()
-        {
-            return sceneName == null ? 0 : sceneName.GetHashCode();
-        }
     }
 
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get; internal set; }
-        public bool allowSceneActivation = true;
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
     }
 
     public static class SceneManager
     {
         internal static readonly List<string> loaded = new List<string>();
         static readonly List<KeyValuePair<string, LoadSceneMode>> requests = new List<KeyValuePair<string, LoadSceneMode>>();
-        static readonly List<AsyncOperation> operations = new List<AsyncOperation>();
         static string active;
 
         internal static readonly Scene DontDestroyScene = new Scene { sceneName = "DontDestroyOnLoad" };
@@ -76,9 +43,8 @@ namespace UnityEngine.SceneManagement
         {
             loaded.Clear();
             requests.Clear();
-            operations.Clear();
-            sceneLoaded = null;
             History.Clear();
+            sceneLoaded = null;
             loaded.Add(firstScene);
             active = firstScene;
         }
@@ -90,7 +56,7 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetSceneByName(string name)
         {
-            return new Scene { sceneName = loaded.Contains(name) || name == active ? name : null };
+            return new Scene { sceneName = loaded.Contains(name) ? name : null };
         }
 
         public static void LoadScene(string sceneName)
@@ -111,9 +77,7 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             LoadScene(sceneName, mode);
-            var operation = new AsyncOperation();
-            operations.Add(operation);
-            return operation;
+            return new AsyncOperation();
         }
 
         internal static readonly List<string> History = new List<string>();
@@ -128,15 +92,13 @@ namespace UnityEngine.SceneManagement
                 History.Add(request.Key);
                 if (request.Value == LoadSceneMode.Single)
                 {
-                    foreach (string name in loaded.ToArray()) Engine.UnloadScene(new Scene { sceneName = name });
+                    foreach (string name in loaded.ToArray()) Engine.UnloadScene(name);
                     loaded.Clear();
                     active = request.Key;
                 }
                 if (!loaded.Contains(request.Key)) loaded.Add(request.Key);
                 sceneLoaded?.Invoke(new Scene { sceneName = request.Key }, request.Value);
             }
-            foreach (AsyncOperation operation in operations) operation.isDone = true;
-            operations.Clear();
         }
     }
 }

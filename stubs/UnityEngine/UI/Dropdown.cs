@@ -9,11 +9,7 @@ namespace UnityEngine.UI
         [Serializable]
         public class OptionData
         {
-            [SerializeField] private string m_Text;
-
-            public OptionData()
-            {
-            }
+            private string m_Text;
 
             public OptionData(string text)
             {
@@ -27,13 +23,12 @@ namespace UnityEngine.UI
             }
         }
 
-        [SerializeField] private List<OptionData> m_Options = new List<OptionData>();
-        [SerializeField] private int m_Value;
+        private List<OptionData> m_Options = new List<OptionData>();
+        private int m_Value;
 
         public List<OptionData> options
         {
             get { return m_Options; }
-            set { m_Options = value; }
         }
 
         /// <summary>As in the engine, a value set while there are no options is ignored, and otherwise it is kept within the options.</summary>

@@ -5,7 +5,7 @@ namespace UnityEngine.UI
 {
     public abstract class Graphic : UIBehaviour
     {
-        [SerializeField] private Color m_Color = Color.white;
+        private Color m_Color = Color.white;
 
         public virtual Color color
         {

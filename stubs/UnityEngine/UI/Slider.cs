@@ -5,9 +5,9 @@ namespace UnityEngine.UI
 {
     public class Slider : Selectable
     {
-        [SerializeField] private float m_MinValue = 0f;
-        [SerializeField] private float m_MaxValue = 1f;
-        [SerializeField] private float m_Value;
+        private float m_MinValue = 0f;
+        private float m_MaxValue = 1f;
+        private float m_Value;
 
         /// <summary>The inspector's "On Value Changed" list: a host or test adds the handlers here.</summary>
         public UnityEvent<float> onValueChanged = new UnityEvent<float>();

@@ -5,7 +5,7 @@ namespace UnityEngine.UI
 {
     public class Toggle : Selectable
     {
-        [SerializeField] private bool m_IsOn;
+        private bool m_IsOn;
 
         /// <summary>The inspector's "On Value Changed" list: a host or test adds the handlers here.</summary>
         public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();

@@ -27,19 +27,11 @@ namespace UnityEngine.Video
         private bool m_Playing;
         private double m_Time;
         public VideoClip clip;
-        public bool isLooping;
-        public bool playOnAwake = true;
         public float playbackSpeed = 1f;
 
         public bool isPlaying
         {
             get { return m_Playing; }
-        }
-
-        public double time
-        {
-            get { return m_Time; }
-            set { m_Time = value; }
         }
 
         // Without a clip there is nothing to play.
@@ -51,11 +43,6 @@ namespace UnityEngine.Video
             }
         }
 
-        public void Pause()
-        {
-            m_Playing = false;
-        }
-
         public void Stop()
         {
             m_Playing = false;
@@ -64,10 +51,7 @@ namespace UnityEngine.Video
 
         private void OnEnable()
         {
-            if (playOnAwake)
-            {
-                Play();
-            }
+            Play();
         }
 
         private void OnDisable()
@@ -88,18 +72,7 @@ namespace UnityEngine.Video
                 {
                     loopPointReached(this);
                 }
-                if (!m_Playing)
-                {
-                    return;
-                }
-                if (isLooping)
-                {
-                    m_Time = 0.0;
-                }
-                else
-                {
-                    Stop();
-                }
+                Stop();
             }
         }
     }
