@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Act = EggTankStaticCombat.CombatActions;
@@ -94,7 +93,6 @@ namespace Game.Tests
             Assert.Equal(4, Count("Fireball(Clone)"));
             EngineHost.RunFor(0.4f);
             Assert.Equal(6, Count("Fireball(Clone)"));
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -118,7 +116,6 @@ namespace Game.Tests
             player.transform.position = new Vector3(0, 0, 150);
             Frames(1);
             Assert.True(health.HP == 10 && !boss.Inbatle);
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         static BossMainScript Boss(string name, int hp)
@@ -166,7 +163,6 @@ namespace Game.Tests
             main.BossState = State.InAction;
             EngineHost.RunFor(5f);
             Assert.True(Shots(bot.FlameThrower) > burnt && body.position.z == 0);
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         static EggTankStaticCombat.BossStage Stage(int hp, int state, string voice)
@@ -220,7 +216,6 @@ namespace Game.Tests
             Assert.True(tank.CurrentAction == Act.Cooldown && Shots(tank.LaserCannon) == 1);
             EngineHost.RunFor(1f);
             Assert.Equal(Act.Idle, tank.CurrentAction);
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -258,7 +253,6 @@ namespace Game.Tests
             main.BossEHealth.DealDamage(10);
             EngineHost.RunFor(5f);
             Assert.True(main.BossState == State.Defeated && tank.CurrentAction == Act.FiringGuns);
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         static SB_Boss_Pin Pin(EggJammerBehaviour boss, Vector3 at, bool grounded)
@@ -303,7 +297,6 @@ namespace Game.Tests
             Assert.True(link.transform.parent == pin.transform && Vector3.Distance(Vector3.right, link.transform.forward) < 1e-4f);
             CapsuleCollider capsule = link.GetComponent<CapsuleCollider>();
             Assert.True(capsule.center == new Vector3(0, 0, 10) && capsule.height == 20 && capsule.radius == 3);
-            Assert.Empty(EngineHost.Exceptions);
         }
     }
 }

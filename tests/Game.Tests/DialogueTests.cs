@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -270,7 +269,7 @@ namespace Game.Tests
             portrait.SetActive(false);
             portrait.AddComponent<Image>();
             var poses = portrait.AddComponent<Char_Poses>();
-            typeof(Char_Poses).GetField("poses", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(poses, new[] { idle, happy });
+            Set(poses, "poses", new[] { idle, happy });
             poses.Left = true;
             portrait.SetActive(true);
             Frames(1);

@@ -27,8 +27,10 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            var thrown = new List<Exception>(EngineHost.Exceptions);
             EngineHost.Reset();
             if (Directory.Exists(DataFolder)) Directory.Delete(DataFolder, true);
+            if (thrown.Count > 0) throw new InvalidOperationException(thrown.Count + " script callback(s) threw", thrown[0]);
         }
 
         static readonly List<KeyValuePair<FieldInfo, object>> initialStatics = SnapshotStatics();
@@ -61,7 +63,7 @@ namespace Game.Tests
             foreach (var initial in initialStatics) initial.Key.SetValue(null, Copy(initial.Value));
         }
 
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        protected const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         /// <summary>Sets inspector fields, private ones too, as a scene gives them: name, value, name, value...</summary>
         protected static void Set(object target, params object[] fieldsAndValues)

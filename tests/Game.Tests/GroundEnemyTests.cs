@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +8,6 @@ namespace Game.Tests
     /// player on the ground.</summary>
     public class GroundEnemyTests : GameTest
     {
-        // What the inspector sets: field name, then value, for each field.
         static GameObject Child(GameObject parent, string name)
         {
             var go = new GameObject(name);
@@ -107,7 +105,6 @@ namespace Game.Tests
             EngineHost.RunFor(1f);
             Assert.False(bug.GetComponent<ParticleSystem>().isPlaying);
             Assert.True(body.velocity.z > 50 && bug.transform.position.z > 10);
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -127,7 +124,6 @@ namespace Game.Tests
             EngineHost.RunFor(0.3f);
             Assert.False(anim.GetBool("Jump"));
             Assert.True(body.velocity.y > 15 && bug.transform.position.y > 0.5f);
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -154,7 +150,6 @@ namespace Game.Tests
             EngineHost.RunFor(8f);
             Assert.True(anim.GetInteger("Action") == 0 && sound.clip.name == "Seek");
             Assert.True(Vector3.Distance(lost, bug.transform.position) < 15);
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -191,7 +186,6 @@ namespace Game.Tests
                 EngineHost.RunFor(0.3f);
                 Assert.True(enemy == null && !spawner.spawned);
             }
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -214,7 +208,6 @@ namespace Game.Tests
             // 95% of the way to 0.9 of the force along the spring's up, then one step of falling.
             Vector3 expected = spring.transform.up * 85.5f + player.Gravity * 0.75f;
             Assert.True(Vector3.Distance(expected, bug.GetComponent<Rigidbody>().velocity) < 1e-3f);
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -252,7 +245,6 @@ namespace Game.Tests
             Assert.True(splash.y > 0 && splash.y < 1 && splash.z > 5);
             Assert.True(body.velocity.y > 50);
             Assert.False(bata.grounded || body.freezeRotation);
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         // A soldier with its gun, shield and spine. Kinematic: it stays where the ground holds it.
@@ -286,7 +278,6 @@ namespace Game.Tests
             Assert.True(anim.GetInteger("Action") == 2 && anim.GetBool("Fire"));
             Assert.True(gun.GetComponent<ParticleSystem>().emittedCount >= 3);
             Assert.Equal(-1, gun.CurrentAmmunition);
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -310,7 +301,6 @@ namespace Game.Tests
             player.Resources.Actions.Action = 0;
             EngineHost.RunFrame();
             Assert.Equal(2, anim.GetInteger("Action"));
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -340,7 +330,6 @@ namespace Game.Tests
             Assert.InRange(frames, 54, 299);
             EngineHost.RunFor(2f);
             Assert.True(lost.z > 25 && Vector3.Distance(lost, go.transform.position) < 20);
-            Assert.Empty(EngineHost.Exceptions);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +10,6 @@ namespace Game.Tests
     /// J39 camera zones, J40 paths, and the player's touch and damage.</summary>
     public class LevelObjectsTests : GameTest
     {
-        // What the inspector sets on serialized private fields.
         // An object at position, with a sphere trigger of the given radius if there is one.
         static GameObject At(string name, Vector3 position, float trigger = 0f)
         {

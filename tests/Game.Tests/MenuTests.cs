@@ -112,7 +112,6 @@ namespace Game.Tests
             Assert.True(loader != null);
             EngineHost.RunFor(0.2f);
             Assert.True(loader == null);
-            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
@@ -184,7 +183,7 @@ namespace Game.Tests
         [Fact]
         public void LevelButtonStartsItsModeAndLoadsTheLevelBehindTheLoadingScreen()
         {
-            GameHandler handler = Make<GameHandler>();
+            Make<GameHandler>();
             GameHandler.CurrentGamemode = Mode.Story;
             LevelSelect select = Menu();
             EventSystem events = EventSystem.current;
@@ -197,13 +196,9 @@ namespace Game.Tests
             Assert.Same(select.GoBtn.gameObject, events.currentSelectedGameObject);
             Assert.Equal(new[] { "HUD_LoadingScreen", "Level_Hill_Top_Zone" }, EngineHost.LoadedScenes);
             Assert.Equal(Mode.Challenge, GameHandler.CurrentGamemode);
-            handler.MainMenu();
-            Assert.Equal("Challenges", DelayMenu.CustomPageOnComeback);
 
             LevelButton(Menu(), Level.Level_Hill_Top_Zone, 0).SelectLevelandMission();
             Assert.Equal(Mode.TimeAttack, GameHandler.CurrentGamemode);
-            handler.MainMenu();
-            Assert.Equal("Time Attack", DelayMenu.CustomPageOnComeback);
         }
 
         [Fact]

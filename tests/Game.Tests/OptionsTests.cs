@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Reflection;
 using Luminosity.IO;
 using TMPro;
 using UnityEngine;

@@ -14,8 +14,6 @@ namespace Game.Tests
     /// <summary>J30 the pause menu and HUD, J31 photo mode, J35 hint signs.</summary>
     public class PauseTests : GameTest
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
         PlayerBhysics player;
         HedgeCamera mainCamera;
         PhotoMode photo;

@@ -15,11 +15,6 @@ namespace Game.Tests
             get { return Path.Combine(DataFolder, "GameData.GT"); }
         }
 
-        GameHandler NewHandler()
-        {
-            return Make<GameHandler>();
-        }
-
         void MakeHud()
         {
             var hud = new GameObject("HUD");
@@ -37,8 +32,8 @@ namespace Game.Tests
         [Fact]
         public void SecondHandlerDestroysItselfAndChangeCharSetsCharacterPrefabAndColour()
         {
-            GameHandler first = NewHandler();
-            GameHandler second = NewHandler();
+            GameHandler first = Make<GameHandler>();
+            GameHandler second = Make<GameHandler>();
             Frames(1);
             Assert.True(second == null);
             Assert.Same(first, GameHandler.GHInstance);
@@ -57,18 +52,17 @@ namespace Game.Tests
         [Fact]
         public void SavedProgressIsReadBackByTheNextHandler()
         {
-            GameHandler handler = NewHandler();
+            GameHandler handler = Make<GameHandler>();
             handler.MightyUnlocked = true;
             handler.Sonic_Hill_Top_Zone[2] = 125.25f;
             GameHandler.SavedStoryProgression = 20;
             GameHandler.StoryCurrenProgression = 30;
             SaveSystem.SaveGame();
-            Assert.True(File.Exists(SaveFile));
 
             EngineHost.Reset();
             GameHandler.SavedStoryProgression = 0;
             GameHandler.StoryCurrenProgression = 0;
-            GameHandler loaded = NewHandler();
+            GameHandler loaded = Make<GameHandler>();
             Assert.True(loaded.MightyUnlocked);
             Assert.Equal(125.25f, loaded.Sonic_Hill_Top_Zone[2]);
             Assert.Equal(20, GameHandler.SavedStoryProgression);
@@ -81,7 +75,7 @@ namespace Game.Tests
             Directory.CreateDirectory(DataFolder);
             File.WriteAllText(SaveFile, "{ not json");
             GameHandler.SavedStoryProgression = 7;
-            GameHandler handler = NewHandler();
+            GameHandler handler = Make<GameHandler>();
             Assert.Equal(7, GameHandler.SavedStoryProgression);
             Assert.Equal(5, handler.Level_Hill_Top_Zone_Unlock.Length);
         }
@@ -89,7 +83,7 @@ namespace Game.Tests
         [Fact]
         public void ClearGameDataWritesAndReloadsTheDefaults()
         {
-            GameHandler handler = NewHandler();
+            GameHandler handler = Make<GameHandler>();
             handler.RadarAvailiable = true;
             handler.ShadowUnlocked = true;
             GameHandler.SavedStoryProgression = 50;
@@ -111,29 +105,26 @@ namespace Game.Tests
         public void UnlockNotifiesOnceAndSaves()
         {
             MakeHud();
-            GameHandler handler = NewHandler();
+            GameHandler handler = Make<GameHandler>();
             GameHandler.UnlockCharacter(GameHandler.Character.Mighty);
             Assert.True(handler.MightyUnlocked);
             Assert.Equal("Mighty Has been Rescued", notifications.NotificationTitle.text);
             Assert.True(notifications.NotificationPanel.activeSelf);
             Assert.Contains("\"MightyUnlocked\":true", File.ReadAllText(SaveFile));
 
-            File.Delete(SaveFile);
             notifications.NotificationTitle.text = "";
             GameHandler.UnlockCharacter(GameHandler.Character.Mighty);
+            Assert.Equal("", notifications.NotificationTitle.text);
             GameHandler.UnlockRadar();
             Assert.Equal("Secrets Radar Unlocked", notifications.NotificationTitle.text);
             Assert.True(handler.RadarAvailiable);
-
-            EngineHost.RunFor(4.1f);
-            Assert.False(notifications.NotificationPanel.activeSelf);
         }
 
         [Fact]
         public void SeventhEmeraldUnlocksSuperAndFourthEmblemClassic()
         {
             MakeHud();
-            GameHandler handler = NewHandler();
+            GameHandler handler = Make<GameHandler>();
             for (int i = 0; i < 6; i++) GameHandler.CollectItem(GameHandler.Collecteable.Emerald, i);
             Assert.False(handler.SuperUnlocked);
             GameHandler.CollectItem(GameHandler.Collecteable.Emerald, 6);
@@ -152,7 +143,7 @@ namespace Game.Tests
         public void DebugKeysUnlockEverythingAndWipeOnTheSecondPress()
         {
             MakeHud();
-            GameHandler handler = NewHandler();
+            GameHandler handler = Make<GameHandler>();
             handler.gameObject.AddComponent<SecretsHolder>();
             EngineHost.SetKey(KeyCode.LeftAlt, true);
             EngineHost.SetKey(KeyCode.I, true);

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

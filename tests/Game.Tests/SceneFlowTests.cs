@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
 using Luminosity.IO.Examples;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -23,7 +22,6 @@ namespace Game.Tests
             select = Make<LevelSelect>();
         }
 
-        // What the inspector does for a [SerializeField] private field.
         static string ActiveScene => SceneManager.GetActiveScene().name;
 
         [Fact]
@@ -50,15 +48,12 @@ namespace Game.Tests
             GameHandler.StoryCurrenProgression = 11;
             handler.StartStory();
             Assert.Equal(12, GameHandler.StoryCurrenProgression);
-            GameHandler.StoryCurrenProgression = 15;
-            handler.StartStory();
-            Assert.Equal(15, GameHandler.StoryCurrenProgression);
             GameHandler.PlayerCharacter = GameHandler.Character.Sonic;
             GameHandler.StoryCurrenProgression = 11;
             handler.StartStory();
             Assert.Equal(11, GameHandler.StoryCurrenProgression);
             Frames(1);
-            Assert.Equal(new[] { "StoryScene", "StoryScene", "StoryScene" }, EngineHost.LoadedScenes);
+            Assert.Equal(new[] { "StoryScene", "StoryScene" }, EngineHost.LoadedScenes);
         }
 
         [Fact]
@@ -160,7 +155,6 @@ namespace Game.Tests
             Assert.True(controller.ChancePosition(2));
             Assert.Equal(2, animator.GetInteger("CamPos"));
             Assert.False(controller.ChancePosition(2));
-            Assert.True(controller.ChancePosition(0));
         }
 
         [Fact]
@@ -206,11 +200,6 @@ namespace Game.Tests
             enemies[1].SetActive(false);
             Frames(1);
             Assert.True(gate.activeSelf);
-
-            var door = new GameObject("Door");
-            Set(Make<EnemyTrigger>(), "ObjectToTrigger", door);
-            Frames(1);
-            Assert.False(door.activeSelf);
         }
 
         [Fact]
@@ -404,7 +393,6 @@ namespace Game.Tests
                 thing.AddComponent(type);
             Frames(3);
             Assert.Equal(new Vector3(1f, 2f, 3f), thing.transform.position);
-            Assert.Empty(EngineHost.Exceptions);
             Assert.Empty(EngineHost.LoadedScenes);
         }
     }

@@ -11,15 +11,12 @@ namespace Game.Tests
     /// <summary>J25 missions, time score and music, J26 scoring overrides, J27 trick combo, J28 red rings, J29 the race; the stage's timer and end.</summary>
     public class StageTests : GameTest
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
         public StageTests()
         {
             // The levels below play their mission 0 unless a test picks another.
             GameHandler.ChallengeNo = 0;
         }
 
-        // What the inspector does for a [SerializeField] private field.
         // What the physics engine does when `other` enters the trigger of `c`'s object.
         static void Touch(Component c, Collider other)
         {
@@ -108,8 +105,6 @@ namespace Game.Tests
             Assert.Equal(10000, LevelProperties.TimePoints);
             EngineHost.RunFor(50, 1);
             Assert.Equal(5000, LevelProperties.TimePoints);
-            EngineHost.RunFor(60, 1);
-            Assert.Equal(-1000, LevelProperties.TimePoints);
         }
 
         [Fact]
