@@ -12,16 +12,25 @@ public class LevelProgressControl : MonoBehaviour
     public static int Lives = 3;
     public static bool LevelComplete;
 
+    PlayerBhysics player;
+
     void Start()
     {
-        // Each stage starts its clock from zero, not yet complete.
+        // Each stage starts its clock from zero, with no rings, not yet complete.
         GameTimer = 0;
         TimeOffset = Time.time;
+        Objects_Interaction.RingAmount = 0;
         LevelComplete = false;
+        player = FindObjectOfType<PlayerBhysics>();
     }
 
     void Update()
     {
+        // A mission that waits for its start starts the clock when the player first moves.
+        if (LevelProperties.TimerNotStarted && player != null && player.SpeedMagnitude > 0)
+        {
+            LevelProperties.TimerNotStarted = false;
+        }
         // While a mission waits for its start, or once the stage is over, the offset moves with
         // the time, so GameTimer and LevelProperties' time score (Time.time - TimeOffset) hold.
         if (LevelProperties.TimerNotStarted || LevelComplete)

@@ -158,22 +158,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DamageTakesTheRingsThenALifeAndTheLastLifeEndsTheGame()
+        public void DamageTakesTheRingsThenALifeWithAMomentOfSafetyAndTheLastLifeEndsTheGameOnce()
         {
             Make<GameHandler>().GameOverScene = "GameOver";
             var touch = Player(Vector3.zero).GetComponent<Objects_Interaction>();
             Objects_Interaction.RingAmount = 12;
             LevelProgressControl.Lives = 2;
             touch.DamagePlayer(default(Objects_Interaction.DamageType));
+            touch.DamagePlayer(default(Objects_Interaction.DamageType));
             Assert.Equal(0, Objects_Interaction.RingAmount);
             Assert.Equal(2, LevelProgressControl.Lives);
-            touch.DamagePlayer(default(Objects_Interaction.DamageType));
-            Frames(1);
-            Assert.Equal(1, LevelProgressControl.Lives);
-            Assert.Empty(EngineHost.LoadedScenes);
-            touch.DamagePlayer(default(Objects_Interaction.DamageType));
-            Frames(1);
-            Assert.Equal(new[] { "GameOver" }, EngineHost.LoadedScenes);
+            for (int hit = 0; hit < 4; hit++)
+            {
+                EngineHost.RunFor(touch.SafeTime + 0.1f);
+                touch.DamagePlayer(default(Objects_Interaction.DamageType));
+                Frames(1);
+                Assert.Equal(hit == 0 ? new string[0] : new[] { "GameOver" }, EngineHost.LoadedScenes);
+            }
+            Assert.Equal(0, LevelProgressControl.Lives);
         }
 
         [Fact]

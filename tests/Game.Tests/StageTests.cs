@@ -199,6 +199,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStageStartsWithNoRingsAWaitingClockStartsWhenThePlayerMovesAndThePlayersGoalEndsIt()
+        {
+            Objects_Interaction.RingAmount = 5;
+            Progress();
+            LevelProperties.LevelMission waiting = Mission();
+            waiting.TimerWait = true;
+            Level(waiting);
+            GameObject player = new GameObject("Player") { tag = "Player" };
+            Rigidbody body = player.AddComponent<Rigidbody>();
+            body.isKinematic = true;
+            player.AddComponent<PlayerBhysics>();
+            Objects_Interaction touch = player.AddComponent<Objects_Interaction>();
+            EngineHost.RunFor(3, 1);
+            Assert.Equal(0, Objects_Interaction.RingAmount);
+            Assert.Equal(0, LevelProgressControl.GameTimer);
+
+            body.velocity = Vector3.forward;
+            EngineHost.RunFor(4, 1);
+            Assert.InRange(LevelProgressControl.GameTimer, 3, 4);
+
+            GameObject goal = new GameObject("Goal") { tag = "GoalRing" };
+            Touch(touch, goal.AddComponent<BoxCollider>());
+            Assert.True(LevelProgressControl.LevelComplete);
+            EngineHost.RunFor(2.1f);
+            Assert.Equal(StageConpleteControl.levelEndCard.StageComplete, StageConpleteControl.EndCard);
+            Assert.Contains("Results", EngineHost.LoadedScenes);
+        }
+
+        [Fact]
         public void RedRingRadarFollowsTheNearestActiveRingAndTheGoalComesOnceAllAreTaken()
         {
             Level(Mission(), Mission(), Mission()).MissionOverride = 2;
