@@ -20,6 +20,7 @@ public class EnemyHealth : MonoBehaviour
         GotHit = true;
         if (HP <= 0)
         {
+            ComboSystem.Add(ComboUI.ComboType.Enemy);
             Destroy(gameObject);
         }
     }

@@ -21,6 +21,7 @@ public class Objects_Interaction : MonoBehaviour
         if (col.CompareTag("Ring"))
         {
             RingAmount++;
+            ComboSystem.Add(ComboUI.ComboType.Ring);
             // greedy_ring_collider drops a destroyed ring as its target.
             Destroy(col.gameObject);
             return;

@@ -10,8 +10,7 @@ public class TrickComboMission : MonoBehaviour
         Lp.Maxpoints = Maxpoints;
         Lp.Mintime = Mintime;
         Lp.Maxtime = Maxtime;
-        // This is a static flag, so it stays set for all combo counting after this mission
-        // enables.
+        // A static flag: it stays set until the next stage's ComboSystem wakes.
         ComboSystem.CountOnlyCombos = true;
     }
 

@@ -121,6 +121,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SpeedAndRingsRunAComboWithTheirMultiplierThatIsBankedWhenTheyFall()
+        {
+            ComboUI ui = MakeHud();
+            PlayerBhysics player = Object.FindObjectOfType<PlayerBhysics>();
+            player.Resources.ComboSystemProfile.RingPh1 = "Rings";
+            player.Resources.Actions = player.gameObject.AddComponent<ActionManager>();
+            var touch = player.gameObject.AddComponent<Objects_Interaction>();
+            player.gameObject.AddComponent<ComboSystem>();
+
+            // A second and a half of speed is one step, then twelve rings at a multiplier of 2.
+            player.SpeedMagnitude = 100;
+            EngineHost.RunFor(1.5f);
+            player.SpeedMagnitude = 0;
+            for (int i = 0; i < 12; i++)
+                typeof(Objects_Interaction).GetMethod("OnTriggerEnter", Any).Invoke(touch, new object[] { new GameObject("Ring") { tag = "Ring" }.AddComponent<SphereCollider>() });
+            Frames(1);
+            Assert.Equal("Rings", ui.ComboHolders[1].Holder.ComboText.text);
+            Assert.Equal("2x Multiplier!", multiplier.text);
+            Assert.Equal(0, ComboSystem.ComboPoints);
+
+            EngineHost.RunFor(13);
+            Assert.Equal(25, ComboSystem.ComboPoints);
+            Assert.Equal(25, ComboSystem.BestCombo);
+            Assert.Equal("<color=#00FF00FF>+25 Great", release.text);
+            Assert.Equal("25", counter.text);
+            Assert.Equal(ComboUI.ComboType.Off, ui.ComboHolders[1].ActiveComboType);
+        }
+
+        [Fact]
         public void HoldersGoInTurnAndQuickPhaseChangesEndOnTheLast()
         {
             ComboUI ui = MakeHud();

@@ -157,20 +157,37 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BestComboAtTheTargetEndsTheStageOnce()
+        public void AStageStartsWithNoComboAndTheFirstComboOfTricksToReachTheTargetEndsTheChallenge()
         {
+            // What the last stage's trick challenge left.
+            ComboSystem.BestCombo = 500;
+            ComboSystem.CountOnlyCombos = true;
             Progress();
+            PlayerBhysics player = Make<PlayerBhysics>();
+            ActionManager actions = player.Resources.Actions = player.gameObject.AddComponent<ActionManager>();
+            player.gameObject.AddComponent<ComboSystem>();
+            Assert.Equal(0, ComboSystem.BestCombo);
+            Assert.False(ComboSystem.CountOnlyCombos);
             GameObject trick = Hidden("Trick");
-            trick.AddComponent<TrickComboMission>();
+            trick.AddComponent<TrickComboMission>().challengeTarget = 3;
             Level(Mission(trick));
             Frames(1);
             Assert.True(ComboSystem.CountOnlyCombos);
-            ComboSystem.BestCombo = 119;
-            Frames(2);
-            Assert.False(LevelProgressControl.LevelComplete);
-            ComboSystem.BestCombo = 120;
-            Frames(1);
-            Assert.True(LevelProgressControl.LevelComplete);
+
+            foreach (int tricks in new[] { 2, 3 })
+            {
+                for (int i = 0; i < tricks; i++)
+                {
+                    actions.Action = 11;
+                    Frames(2);
+                    actions.Action = 0;
+                    Frames(1);
+                }
+                Assert.False(LevelProgressControl.LevelComplete);
+                EngineHost.RunFor(3);
+                Assert.Equal(tricks, ComboSystem.BestCombo);
+                Assert.Equal(tricks == 3, LevelProgressControl.LevelComplete);
+            }
             Assert.Equal(StageConpleteControl.levelEndCard.StageComplete, StageConpleteControl.EndCard);
             EngineHost.RunFor(3);
             Assert.Equal(1, EngineHost.LoadedScenes.Count(s => s == "Results"));
