@@ -10,7 +10,7 @@ public class BossMainScript : MonoBehaviour
     {
         InAction,
         Defeated,
-        // Out of the fight (the level holds it, or the player left): the combat scripts reset.
+        // Out of the fight, while the player is outside the arena: the combat scripts reset.
         Waiting
     }
 
@@ -20,27 +20,32 @@ public class BossMainScript : MonoBehaviour
     // The lines have their own source, so a sound effect doesn't cut the boss off.
     public AudioSource BossVoice;
     public Transform ArenaCenter;
+    // The fight runs while the player is within this distance of ArenaCenter.
+    public float ArenaRadious = 100;
+
+    PlayerBhysics Player;
+
+    void Start()
+    {
+        Player = FindObjectOfType<PlayerBhysics>();
+    }
 
     void Update()
     {
-        // EnemyHealth destroys itself at no HP, so a health that is gone has run out too.
-        if (BossEHealth == null || BossEHealth.HP <= 0)
+        // A health that has run out ends the fight for good.
+        if (BossState == BossEggState.Defeated || BossEHealth.HP <= 0)
         {
             BossState = BossEggState.Defeated;
         }
-        else if (BossState == BossEggState.Waiting)
+        else if ((ArenaCenter.position - Player.transform.position).sqrMagnitude < ArenaRadious * ArenaRadious)
         {
+            BossState = BossEggState.InAction;
+        }
+        else
+        {
+            BossState = BossEggState.Waiting;
             // Out of the fight it heals, so the next fight starts from the first phase.
             BossEHealth.ResetHealth();
-        }
-    }
-
-    void LateUpdate()
-    {
-        // A hit counts for the frame it lands in: the combat scripts read GotHit in Update.
-        if (BossEHealth != null)
-        {
-            BossEHealth.GotHit = false;
         }
     }
 
@@ -52,8 +57,15 @@ public class BossMainScript : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A line that is already playing isn't restarted.
+    /// </summary>
     public void PlayCustomLine(AudioClip line)
     {
+        if (BossVoice.isPlaying && BossVoice.clip == line)
+        {
+            return;
+        }
         BossVoice.clip = line;
         BossVoice.Play();
     }

@@ -9,10 +9,10 @@ public class EnemySpawner : MonoBehaviour
 
     public GameObject Enemyed;
 
-    // A knocked-out enemy destroys itself, and then none is out.
+    // A knocked-out enemy switches itself off, and then none is out.
     public bool spawned
     {
-        get { return Enemyed != null; }
+        get { return Enemyed != null && Enemyed.activeSelf; }
     }
 
     private void Start()

@@ -2,18 +2,26 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The player's homing attack. HomingList is null until it is created; targets add themselves
-/// once it exists.
+/// The player's homing attack. The player creates an empty HomingList when it wakes; targets add
+/// themselves once it exists.
 /// </summary>
 public class HomingAttackControl : MonoBehaviour
 {
     public static List<HomingTargetHolder> HomingList;
 
+    private void Awake()
+    {
+        HomingList = new List<HomingTargetHolder>();
+    }
+
     /// <summary>
-    /// Rebuilds the list from the targets active in the scene.
+    /// Creates the list where none exists yet.
     /// </summary>
     public static void UpdateHomingTargets()
     {
-        HomingList = new List<HomingTargetHolder>(FindObjectsOfType<HomingTargetHolder>());
+        if (HomingList == null)
+        {
+            HomingList = new List<HomingTargetHolder>();
+        }
     }
 }

@@ -2,25 +2,26 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The player's light dash. Ringlist is null until it is created; rings add themselves at Start
-/// if it exists.
+/// The player's light dash. The player creates an empty Ringlist when it wakes; rings add
+/// themselves at Start if it exists.
 /// </summary>
 public class LightDashControl : MonoBehaviour
 {
     public static List<RingHolder> Ringlist;
 
+    private void Awake()
+    {
+        Ringlist = new List<RingHolder>();
+    }
+
     /// <summary>
-    /// Rebuilds the list from the rings active in the scene that can be dashed along.
+    /// Creates the list where none exists yet.
     /// </summary>
     public static void UpdateRingTargets()
     {
-        Ringlist = new List<RingHolder>();
-        foreach (RingHolder ring in FindObjectsOfType<RingHolder>())
+        if (Ringlist == null)
         {
-            if (ring.canHome)
-            {
-                Ringlist.Add(ring);
-            }
+            Ringlist = new List<RingHolder>();
         }
     }
 }

@@ -131,7 +131,7 @@ public class PelletControllerPredict : MonoBehaviour
         }
 
         //Shooting at the object if he is way faster and going away from us.
-        if (targetVelocity.sqrMagnitude > projectileSpeed * projectileSpeed && (Mathf.Sin(targetMoveAngle) / projectileSpeed) > Mathf.Cos(targetMoveAngle) / TargetSpeed )
+        if (TargetSpeed * TargetSpeed > projectileSpeed * projectileSpeed && (Mathf.Sin(targetMoveAngle) / projectileSpeed) > Mathf.Cos(targetMoveAngle) / TargetSpeed )
         {
             // When the target outruns the projectile, the divisor is tripled, so the Asin argument
             // is a third of the other branch's.
@@ -140,8 +140,8 @@ public class PelletControllerPredict : MonoBehaviour
         }
         else
         {
-            // If sin(angle)·TargetSpeed exceeds projectileSpeed, Asin gets an argument above 1 and
-            // returns NaN.
+            // Here TargetSpeed is at most projectileSpeed, or the target heads in at under 45°, so
+            // sin(angle)·TargetSpeed stays within projectileSpeed and Asin within its range.
             float shootAngle = Mathf.Asin((Mathf.Sin(targetMoveAngle) * TargetSpeed) / projectileSpeed);
             return targetPosition + targetVelocity * targetDisplacement.magnitude / Mathf.Sin(Mathf.PI - targetMoveAngle - shootAngle) * Mathf.Sin(shootAngle) / TargetSpeed;
         }

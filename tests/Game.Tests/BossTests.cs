@@ -125,19 +125,20 @@ namespace Game.Tests
             main.BossEHealth = Health(go, hp);
             main.BossSFX = go.AddComponent<AudioSource>();
             main.BossVoice = go.AddComponent<AudioSource>();
+            main.ArenaCenter = Point(Vector3.zero);
+            main.ArenaRadious = 400;
             return main;
         }
 
         [Fact]
         public void FlameBotBurnsRisesFliesBombingToTheNextWaypointAndLandsWhileInAction()
         {
-            Player(new Vector3(0, 0, 50));
+            PlayerBhysics player = Player(new Vector3(0, 0, 50));
             BossMainScript main = Boss("FlameBot", 10);
             GameObject go = main.gameObject;
             Transform body = go.transform;
             body.position = new Vector3(0, 2, 0);
             go.AddComponent<Rigidbody>().useGravity = false;
-            main.ArenaCenter = Point(Vector3.zero);
             FlameBotBoss bot = go.AddComponent<FlameBotBoss>();
             bot.WayPoints = new[] { Point(Vector3.zero), Point(new Vector3(40, 0, 0)), Point(new Vector3(0, 0, 40)) };
             Set(bot, "FlameThrower", Gun(go, "Flame"), "BombLanuchers", new[] { Gun(go, "BombL"), Gun(go, "BombR") },
@@ -155,12 +156,12 @@ namespace Game.Tests
             EngineHost.RunFor(2.5f);
             Assert.True(bot.CurrentActions == Fly.Idle && body.position.y <= 2 && body.position.x > 30 && bot.BombLanuchers.All(b => Shots(b) == 2));
 
-            // Out of action it rests; back in, it starts over at waypoint 1, where it is.
+            // Out of the arena it rests; back in, it starts over at waypoint 1, where it is.
             int burnt = Shots(bot.FlameThrower);
-            main.BossState = State.Waiting;
+            player.transform.position = new Vector3(0, 0, 500);
             EngineHost.RunFor(1f);
-            Assert.Equal(burnt, Shots(bot.FlameThrower));
-            main.BossState = State.InAction;
+            Assert.True(main.BossState == State.Waiting && Shots(bot.FlameThrower) == burnt);
+            player.transform.position = new Vector3(0, 0, 50);
             EngineHost.RunFor(5f);
             Assert.True(Shots(bot.FlameThrower) > burnt && body.position.z == 0);
         }
@@ -238,13 +239,15 @@ namespace Game.Tests
             EngineHost.RunFor(0.6f);
             Assert.Equal(Vector3.one * 10, tank.Shield.localScale);
 
-            player.transform.position = new Vector3(0, 0, 300);
-            main.BossState = State.Waiting;
-            EngineHost.RunFor(1f);
+            player.transform.position = new Vector3(0, 0, 500);
+            // The reset asks for its line every frame; the line plays on, not restarted.
+            EngineHost.RunFor(0.5f);
+            Assert.True(main.BossState == State.Waiting && main.BossVoice.time > 0.4f);
+            EngineHost.RunFor(0.5f);
             Assert.True(tank.CurrentAction == Act.Idle && tank.Shield.localScale == Vector3.zero);
             Assert.True(tank.CurrentPhase == tank.BossPhases[0] && Voice(tank) == "Taunt" && tank.Level.GetInteger("State") == 0);
             // The reset holds the next fight's first idle 5 s longer.
-            main.BossState = State.InAction;
+            player.transform.position = new Vector3(0, 0, 300);
             EngineHost.RunFor(5.5f);
             Assert.Equal(Act.Idle, tank.CurrentAction);
             EngineHost.RunFor(1f);

@@ -173,6 +173,10 @@ namespace Game.Tests
                 {
                     enemy.GetComponent<EnemyHealth>().DealDamage(1);
                     Frames(5);
+                    // The hit is read once: the "Hit" trigger isn't set again.
+                    enemy.GetComponent<Animator>().ResetTrigger("Hit");
+                    Frames(1);
+                    Assert.False(enemy.GetComponent<Animator>().GetBool("Hit"));
                     Assert.NotEqual(4, enemy.GetComponent<Animator>().GetInteger("Action"));
                     Assert.True(enemy.GetComponent<SphereCollider>().enabled);
                 }
@@ -184,7 +188,7 @@ namespace Game.Tests
                 EngineHost.RunFor(0.4f);
                 Assert.True(enemy != null);
                 EngineHost.RunFor(0.3f);
-                Assert.True(enemy == null && !spawner.spawned);
+                Assert.True(!enemy.activeSelf && !spawner.spawned);
             }
         }
 

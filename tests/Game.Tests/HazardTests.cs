@@ -125,6 +125,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePredictivePelletCatchesARunnerNearlyAsFastAsItself()
+        {
+            Ground();
+            Vector3 run = new Vector3(65, 0, 0);
+            PlayerBhysics runner = Player(new Vector3(0, 0, 40), run);
+            EggGun gun = Gun(Vector3.up, null, Pellet<PelletControllerPredict>(1 << 9), "pelletSpeed", 70f, "isHomingProjectile", true, "turningSpeed", 20f, "homingLifeTime", 5f, "PlayerTarget", runner);
+            Frames(1);
+            gun.GunTrigger();
+            for (int frame = 0; frame < 300 && Objects_Interaction.RingAmount > 0; frame++)
+            {
+                runner.transform.position += run / 60;
+                Frames(1);
+            }
+            Assert.Equal(0, Objects_Interaction.RingAmount);
+        }
+
+        [Fact]
         public void TurretBurstsAtThePlayerUntilItsFuseBlows()
         {
             Player(new Vector3(30, 0, 40));

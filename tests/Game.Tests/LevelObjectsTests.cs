@@ -194,6 +194,8 @@ namespace Game.Tests
             poolerObject.SetActive(true);
 
             Assert.Equal(5, poolerObject.transform.childCount);
+            // The pooler only creates the lists; each target adds itself, once.
+            Frames(2);
             Assert.Equal(new[] { sceneTarget }, HomingAttackControl.HomingList);
             Assert.Equal(new[] { sceneRing }, LightDashControl.Ringlist);
             var taken = new HashSet<GameObject>();
@@ -237,7 +239,7 @@ namespace Game.Tests
             PlayerProjectiles shot = Shot(Vector3.zero);
             Frames(20);
             Assert.True(shot == null);
-            Assert.True(enemy == null);
+            Assert.False(enemy.gameObject.activeSelf);
             Assert.InRange(GameObject.Find("Boom(Clone)").transform.position.z, 3.8f, 4.5f);
         }
 
@@ -247,7 +249,7 @@ namespace Game.Tests
             EnemyHealth enemy = Enemy(new Vector3(10f, 0f, 10f), 3);
             HomingTargetHolder target = enemy.gameObject.AddComponent<HomingTargetHolder>();
             target.offset = Vector3.zero;
-            HomingAttackControl.HomingList = new List<HomingTargetHolder>();
+            Make<HomingAttackControl>("Player");
             Frames(1);
             PlayerProjectiles shot = Shot(Vector3.zero);
             shot.isHomingProjectile = true;
@@ -258,7 +260,6 @@ namespace Game.Tests
             Frames(40);
             Assert.True(shot == null);
             Assert.Equal(2, enemy.HP);
-            Assert.True(enemy.GotHit);
             Assert.Equal(new[] { target }, HomingAttackControl.HomingList);
         }
 

@@ -184,20 +184,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GatedObjectSwitchesOnceEveryEnemyIsGone()
+        public void GatedObjectSwitchesOnceEveryEnemyIsKnockedOut()
         {
             var gate = new GameObject("Gate");
-            GameObject[] enemies = { new GameObject("A"), new GameObject("B") };
+            EnemyHealth[] health = { Make<EnemyHealth>("A"), Make<EnemyHealth>("B") };
+            GameObject[] enemies = { health[0].gameObject, health[1].gameObject };
             EnemyTrigger trigger = Make<EnemyTrigger>();
             trigger.OnTriggerEnable = true;
             Set(trigger, "ObjectToTrigger", gate);
             Set(trigger, "TriggerEnemies", enemies);
             Frames(1);
             Assert.False(gate.activeSelf);
-            enemies[0].SetActive(false);
+            health[0].DealDamage(1);
             Frames(1);
             Assert.False(gate.activeSelf);
-            enemies[1].SetActive(false);
+            health[1].DealDamage(1);
             Frames(1);
             Assert.True(gate.activeSelf);
         }
