@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Editor-created asset holding a character's combo names, three phases per combo kind.
 /// </summary>
-[CreateAssetMenu(fileName = "New Combo Profile", menuName = "SonicGT/Character/Combo Profile")]
+[CreateAssetMenu(fileName = "New Combo Profile", menuName = "Character/Combo Profile")]
 public class ComboSystemProfile : ScriptableObject
 {
     public string SpeedPh1, SpeedPh2, SpeedPh3;

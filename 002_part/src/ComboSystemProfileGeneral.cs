@@ -4,7 +4,7 @@ using UnityEngine;
 /// Editor-created asset holding the combo settings shared by every character. ComboReleases is
 /// sorted by rising Threshold.
 /// </summary>
-[CreateAssetMenu(fileName = "New Combo General Profile", menuName = "SonicGT/Character/Combo General Profile")]
+[CreateAssetMenu(fileName = "New Combo General Profile", menuName = "Character/Combo General Profile")]
 public class ComboSystemProfileGeneral : ScriptableObject
 {
     public float secondStarDivider;

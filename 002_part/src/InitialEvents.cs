@@ -29,20 +29,31 @@ public class InitialEvents : MonoBehaviour
             PlayerPrefs.SetFloat("Voices_Volume", 0.8f);
         }
 
-        MusMixer.SetFloat("Volume", Mathf.Log10(PlayerPrefs.GetFloat("Music_Volume")) * 20f);
-        SFXMixer.SetFloat("Volume", Mathf.Log10(PlayerPrefs.GetFloat("SFX_Volume")) * 20f);
-        VCSMixer.SetFloat("Volume", Mathf.Log10(PlayerPrefs.GetFloat("Voices_Volume")) * 20f);
+        MusMixer.SetFloat("Volume", Decibels("Music_Volume"));
+        SFXMixer.SetFloat("Volume", Decibels("SFX_Volume"));
+        VCSMixer.SetFloat("Volume", Decibels("Voices_Volume"));
 
-        // Movement and camera sensitivity defaults are written whenever no FirstRun key exists.
+        // Movement and camera sensitivity defaults are written on the first run only, as floats,
+        // the type the options store and the player and camera read.
         if (!PlayerPrefs.HasKey("FirstRun"))
         {
-            PlayerPrefs.SetInt("MovXSenstivity", 0);
-            PlayerPrefs.SetInt("MovYSenstivity", 0);
+            PlayerPrefs.SetInt("FirstRun", 1);
+            PlayerPrefs.SetFloat("MovXSenstivity", 0);
+            PlayerPrefs.SetFloat("MovYSenstivity", 0);
             PlayerPrefs.SetFloat("CamXSpeedFloat", 0.2f);
             PlayerPrefs.SetFloat("CamYSpeedFloatFUCK", 0.1f);
-            PlayerPrefs.SetInt("CamXSenstivity", 2);
-            PlayerPrefs.SetInt("CamYSenstivity", 2);
+            PlayerPrefs.SetFloat("CamXSenstivity", 2);
+            PlayerPrefs.SetFloat("CamYSenstivity", 2);
         }
+    }
+
+    /// <summary>
+    /// A volume stored as -200 is "Off" and goes to the mixer as -200, as AudioSlider sends it.
+    /// </summary>
+    float Decibels(string key)
+    {
+        float volume = PlayerPrefs.GetFloat(key);
+        return volume == -200f ? -200f : Mathf.Log10(volume) * 20f;
     }
 
     // Update is called once per frame

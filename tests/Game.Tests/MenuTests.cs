@@ -115,20 +115,28 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MenuBootFreesTheCursorAndWritesMissingDefaults()
+        public void MenuBootFreesTheCursorAndWritesMissingDefaultsOnce()
         {
             Cursor.lockState = CursorLockMode.Locked;
             Cursor.visible = false;
-            PlayerPrefs.SetFloat("SFX_Volume", 1f);
+            // "Off", as the volume slider stores it.
+            PlayerPrefs.SetFloat("SFX_Volume", -200f);
             InitialEvents boot = Make<InitialEvents>();
             AudioMixer[] mixers = { boot.MusMixer = new AudioMixer(), boot.SFXMixer = new AudioMixer(), boot.VCSMixer = new AudioMixer() };
             Frames(1);
             Assert.Equal(CursorLockMode.None, Cursor.lockState);
             Assert.True(Cursor.visible);
-            Assert.Equal(new[] { 0.8f, 1f, 0.8f }, new[] { "Music_Volume", "SFX_Volume", "Voices_Volume" }.Select(k => PlayerPrefs.GetFloat(k)));
-            Assert.Equal(new[] { -1.938f, 0f, -1.938f }, mixers.Select(m => { m.GetFloat("Volume", out float db); return (float)Math.Round(db, 3); }));
+            Assert.Equal(new[] { 0.8f, -200f, 0.8f }, new[] { "Music_Volume", "SFX_Volume", "Voices_Volume" }.Select(k => PlayerPrefs.GetFloat(k)));
+            Assert.Equal(new[] { -1.938f, -200f, -1.938f }, mixers.Select(m => { m.GetFloat("Volume", out float db); return (float)Math.Round(db, 3); }));
             Assert.Equal(0.2f, PlayerPrefs.GetFloat("CamXSpeedFloat"));
-            Assert.Equal(2, PlayerPrefs.GetInt("CamYSenstivity"));
+            Assert.Equal(2f, PlayerPrefs.GetFloat("CamYSenstivity"));
+
+            // What the player chose in the options outlasts the next menu start.
+            PlayerPrefs.SetFloat("CamYSenstivity", 5f);
+            InitialEvents again = Make<InitialEvents>();
+            again.MusMixer = again.SFXMixer = again.VCSMixer = new AudioMixer();
+            Frames(1);
+            Assert.Equal(5f, PlayerPrefs.GetFloat("CamYSenstivity"));
         }
 
         [Fact]
