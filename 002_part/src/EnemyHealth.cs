@@ -1,15 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// An enemy's or boss's health. DealDamage sets GotHit, which stays set until every script has
-/// had a frame to read it.
+/// An enemy's or boss's health. DealDamage sets GotHit for the frame it is dealt in: every hit
+/// comes in a FixedUpdate, before the Updates that read it, and LateUpdate clears it.
 /// </summary>
 public class EnemyHealth : MonoBehaviour
 {
     public int HP;
     public bool GotHit;
     int startHP;
-    int hitFrame;
 
     private void Awake()
     {
@@ -20,7 +19,6 @@ public class EnemyHealth : MonoBehaviour
     {
         HP -= damage;
         GotHit = true;
-        hitFrame = Time.frameCount;
         if (HP <= 0)
         {
             ComboSystem.Add(ComboUI.ComboType.Enemy);
@@ -31,10 +29,7 @@ public class EnemyHealth : MonoBehaviour
 
     private void LateUpdate()
     {
-        if (Time.frameCount > hitFrame)
-        {
-            GotHit = false;
-        }
+        GotHit = false;
     }
 
     /// <summary>

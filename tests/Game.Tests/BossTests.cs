@@ -179,7 +179,7 @@ namespace Game.Tests
             BossMainScript main = Boss("Tank", 1);
             GameObject go = main.gameObject;
             GameObject core = Child(go, "Core");
-            main.BossEHealth = Health(core, 10);
+            main.BossEHealth = Health(core, 6);
             core.SetActive(true);
             EggTankStaticCombat tank = go.AddComponent<EggTankStaticCombat>();
             Set(tank, "IdleTime", 1f, "ChargeHangTime", 1f, "ShieldBaseSize", 10f, "Level", go.AddComponent<Animator>(),
@@ -227,9 +227,12 @@ namespace Game.Tests
             BossMainScript main = tank.GetComponent<BossMainScript>();
             Frames(2);
 
-            main.BossEHealth.DealDamage(5);
+            // A shot that brings it to phase 2 ends one action only, and leaves the phase's line playing.
+            main.BossEHealth.gameObject.AddComponent<SphereCollider>();
+            Shot(new Vector3(0, 0, -1.4f));
+            for (int i = 0; i < 5 && main.BossEHealth.HP == 6; i++) Frames(1);
             Frames(1);
-            Assert.True(tank.CurrentAction == Act.FiringGuns && tank.CurrentPhase == tank.BossPhases[1]);
+            Assert.True(main.BossEHealth.HP == 5 && tank.CurrentAction == Act.FiringGuns && tank.CurrentPhase == tank.BossPhases[1]);
             Assert.True(Voice(tank) == "Angry" && tank.Level.GetInteger("State") == 1);
             EngineHost.RunFor(0.6f);
             Assert.True(tank.Shield.localScale == Vector3.one * 10 && tank.CurrentAction == Act.FiringGuns);

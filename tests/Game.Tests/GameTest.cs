@@ -82,6 +82,19 @@ namespace Game.Tests
             return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
         }
 
+        /// <summary>A player's shot flying along +z at 30 a second; it hits in a FixedUpdate, as in a stage.</summary>
+        protected static PlayerProjectiles Shot(Vector3 position, float radius = 0f)
+        {
+            var go = new GameObject("Shot");
+            go.transform.position = position;
+            go.AddComponent<Rigidbody>().useGravity = false;
+            PlayerProjectiles shot = go.AddComponent<PlayerProjectiles>();
+            shot.speed = 30f;
+            shot.explosion = new GameObject("Boom");
+            Set(shot, "layermask", (LayerMask)(-1), "damageRadious", radius);
+            return shot;
+        }
+
         protected static void Frames(int count, float seconds = 1f / 60f)
         {
             for (int i = 0; i < count; i++) EngineHost.RunFrame(seconds);

@@ -171,9 +171,10 @@ namespace Game.Tests
                 GameObject enemy = spawner.Enemyed;
                 if (spawner == spawners[0])
                 {
-                    enemy.GetComponent<EnemyHealth>().DealDamage(1);
-                    Frames(5);
-                    // The hit is read once: the "Hit" trigger isn't set again.
+                    // A shot's hit is read in its own frame only: the "Hit" trigger isn't set again.
+                    Shot(enemy.transform.position + new Vector3(0, 1, -1.9f));
+                    for (int i = 0; i < 5 && enemy.GetComponent<EnemyHealth>().HP == 3; i++) Frames(1);
+                    Assert.True(enemy.GetComponent<EnemyHealth>().HP == 2 && enemy.GetComponent<Animator>().GetBool("Hit"));
                     enemy.GetComponent<Animator>().ResetTrigger("Hit");
                     Frames(1);
                     Assert.False(enemy.GetComponent<Animator>().GetBool("Hit"));

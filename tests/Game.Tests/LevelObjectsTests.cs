@@ -206,18 +206,6 @@ namespace Game.Tests
             Assert.Equal(2, poolerObject.GetComponentsInChildren<HomingTargetHolder>().Length);
         }
 
-        static PlayerProjectiles Shot(Vector3 position, float radius = 0f)
-        {
-            GameObject go = At("Shot", position);
-            go.AddComponent<Rigidbody>().useGravity = false;
-            PlayerProjectiles shot = go.AddComponent<PlayerProjectiles>();
-            shot.speed = 30f;
-            shot.explosion = At("Boom", Vector3.zero);
-            Set(shot, "layermask", (LayerMask)(-1));
-            Set(shot, "damageRadious", radius);
-            return shot;
-        }
-
         static EnemyHealth Enemy(Vector3 position, int hp, bool trigger = false)
         {
             var root = At("Enemy", position);
