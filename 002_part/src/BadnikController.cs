@@ -143,7 +143,7 @@ public class BadnikController : MonoBehaviour
         {
             PlayerTarget = Vector3.Lerp(PlayerTarget, targtmp, Time.deltaTime * chaselerp);
             PlayerTarget.y = transform.position.y;
-            Vector3 tmp = Vector3.Lerp(enemyBody.velocity, (targtmp - transform.position).normalized * ChaseSpeed, AttackAcel * Time.deltaTime);
+            Vector3 tmp = Vector3.Lerp(enemyBody.velocity, (PlayerTarget - transform.position).normalized * ChaseSpeed, AttackAcel * Time.deltaTime);
             tmp.y = enemyBody.velocity.y;
             enemyBody.velocity = tmp;
 

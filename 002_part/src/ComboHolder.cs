@@ -91,19 +91,19 @@ public class ComboHolder : MonoBehaviour
                 ComboText.fontMaterial = matPhase2;
                 ComboText.color = colorPhase2;
                 StopCoroutine("animate");
-                StartCoroutine(animate());
+                StartCoroutine("animate");
                 return;
             case 3:
                 ComboText.fontMaterial = matPhase3;
                 ComboText.color = colorPhase3;
                 StopCoroutine("animate");
-                StartCoroutine(animate());
+                StartCoroutine("animate");
                 return;
             default:
                 ComboText.fontMaterial = matPhase1;
                 ComboText.color = colorPhase1;
                 StopCoroutine("animate");
-                StartCoroutine(animate());
+                StartCoroutine("animate");
                 return;
         }
 

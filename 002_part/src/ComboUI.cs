@@ -346,6 +346,8 @@ public class ComboUI : MonoBehaviour
         {
             // Reset to 0 so the next rise above 1 plays the pop again.
             multiplier = 0;
+            if (multiplierFade != null)
+                StopCoroutine(multiplierFade);
             multiplierFade = StartCoroutine(multiplierFadeOut());
         }
     }

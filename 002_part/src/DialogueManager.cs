@@ -434,6 +434,8 @@ public class DialogueManager : MonoBehaviour
         // Character images
         if (poseA != null)
         {
+            if (c_Char_L != null)
+                StopCoroutine(c_Char_L);
             if (char_BL_displayed)
             {
                 Debug.Log("Change to Display L A");
@@ -451,6 +453,8 @@ public class DialogueManager : MonoBehaviour
         }
         if (poseB != null)
         {
+            if (c_Char_R != null)
+                StopCoroutine(c_Char_R);
             if (char_BR_displayed)
             {
                 Debug.Log("Change to Display R A");
@@ -468,6 +472,8 @@ public class DialogueManager : MonoBehaviour
         }
         if (poseC != null)
         {
+            if (c_Char_C != null)
+                StopCoroutine(c_Char_C);
             if (char_BC_displayed)
             {
                 Debug.Log("Change to Display C A");
@@ -485,6 +491,8 @@ public class DialogueManager : MonoBehaviour
         }
         if (poseCS != null)
         {
+            if (c_Char_CS != null)
+                StopCoroutine(c_Char_CS);
             if (char_BCS_displayed)
             {
                 Debug.Log("Change to Display CS A");
@@ -502,6 +510,8 @@ public class DialogueManager : MonoBehaviour
         }
         if (poseCM != null)
         {
+            if (c_Char_CM != null)
+                StopCoroutine(c_Char_CM);
             if (char_BCM_displayed)
             {
                 Debug.Log("Change to Display CM A");

@@ -111,8 +111,9 @@ public class E_SandWorm_Control : MonoBehaviour
             }
 
             // The follow rate grows with the gap to the part ahead, so stretched segments catch up
-            // faster. curMinDist is SpeedCurve scaled, so a curve value of 0 divides by zero here.
-            float temp_speed = Time.deltaTime * Dist / curMinDist * CurSpeed;
+            // faster. curMinDist is SpeedCurve scaled, so a curve value of 0 stops the segments
+            // along with the head.
+            float temp_speed = curMinDist == 0 ? 0 : Time.deltaTime * Dist / curMinDist * CurSpeed;
 
 
             curBodyPart.position = Vector3.Slerp(curBodyPart.position, newpos , temp_speed );

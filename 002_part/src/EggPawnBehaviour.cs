@@ -180,9 +180,9 @@ public class EggPawnBehaviour : MonoBehaviour
                 {
                     StartGuarding();
                 }
-                // Losing sight outside melee range drops any state back to Idle, including
-                // mid-aim, mid-melee and guarding.
-                if (action != (int)AIActions.Idle && !canSeePlayer && !inMeleeRange) // Lost Track
+                // Losing sight outside melee range drops any state but a patrol back to Idle,
+                // including mid-aim, mid-melee and guarding.
+                if (action != (int)AIActions.Idle && action != (int)AIActions.Patrol && !canSeePlayer && !inMeleeRange) // Lost Track
                 {
                     IdleStart();
                 }

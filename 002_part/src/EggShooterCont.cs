@@ -75,9 +75,9 @@ public class EggShooterCont : MonoBehaviour
     public IEnumerator Reload()
     {
         
-        // This timer starts in the same frame as Burstfire, so the burst length is added. For
-        // example, reloadTime 2 with 3 bursts at 0.5 s gives 3.5 s before CanShoot is set again.
-        yield return new WaitForSeconds(reloadTime + (brustFireCount*brustFireInterval));
+        // Burstfire starts this timer when its last burst is done, so the whole burst, reaction
+        // time and gun intervals included, comes before the reload.
+        yield return new WaitForSeconds(reloadTime);
         CanShoot = true;
     }
 
@@ -102,6 +102,7 @@ public class EggShooterCont : MonoBehaviour
             yield return new WaitForSeconds(brustFireInterval);
         }
         Skin.SetTrigger("StopShooting");
+        StartCoroutine("Reload");
     }
 
     void firepellet(GameObject firepos)
@@ -139,11 +140,10 @@ public class EggShooterCont : MonoBehaviour
                 if (CanShoot && canSeePlayer())
                 {
                     SeePlayer = true;
-                    // CanShoot drops in this same frame, so each reload cycle starts only one
-                    // burst.
+                    // CanShoot drops in this same frame and comes back after the burst's reload,
+                    // so each reload cycle starts only one burst.
                     StartCoroutine("Burstfire");
                     CanShoot = false;
-                    StartCoroutine("Reload");
                 }
                 else
                 {  
@@ -160,8 +160,11 @@ public class EggShooterCont : MonoBehaviour
         }
 
         /////////////face player//////////////
-        float yaw = target.transform.position.y - transform.position.y - 5f;
-        Skin.SetFloat("Direction", yaw);
+        if (target != null)
+        {
+            float yaw = target.transform.position.y - transform.position.y - 5f;
+            Skin.SetFloat("Direction", yaw);
+        }
        
     }
 

@@ -62,7 +62,7 @@ public class EggTurretController : MonoBehaviour
         }
 
         // Fetched lazily from the player or, if it has none, its parent.
-        if (trb == null)
+        if (trb == null && target != null)
         {
             GetTRBComp();
         }
@@ -100,7 +100,7 @@ public class EggTurretController : MonoBehaviour
                 StartCoroutine("Reload");
             }
         }
-        else if ((target.transform.position - transform.position).sqrMagnitude < 
+        else if (target != null && (target.transform.position - transform.position).sqrMagnitude < 
                  (TurretAimingRange * TurretAimingRange))
             futurepos = target.transform.position;
 

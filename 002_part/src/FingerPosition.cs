@@ -28,7 +28,7 @@ public class FingerPosition : MonoBehaviour
             }
             else
             {
-                quatRotation = transform.rotation;
+                quatRotation = Quaternion.Inverse(reference.rotation) * transform.rotation;
             }
         }
         // Skipped while fetching, so nothing is applied over the pose being captured.
@@ -40,7 +40,7 @@ public class FingerPosition : MonoBehaviour
         {
             if (reference == null)
             {
-                transform.localRotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(rotation), Lerp);
+                transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.Euler(rotation), Lerp);
             }
             else
             {
@@ -59,7 +59,7 @@ public class FingerPosition : MonoBehaviour
     {
         if (reference == null)
         {
-            transform.localRotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(rotation), Lerp);
+            transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.Euler(rotation), Lerp);
         }
         else
         {

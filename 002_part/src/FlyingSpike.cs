@@ -54,9 +54,12 @@ public class FlyingSpike : MonoBehaviour
     void FixedUpdate()
     {
         // Tracking stops within 35% of hellfireDist. With hellfireDist 20 that is 7 units. Nothing
-        // sets tracking back to true.
-        if (Vector3.Distance(transform.position, target.transform.position) < hellfireDist * 0.35f)
+        // sets tracking back to true, so the self-destruct starts once.
+        if (tracking && Vector3.Distance(transform.position, target.transform.position) < hellfireDist * 0.35f)
+        {
             tracking = false;
+            StartCoroutine("Selfdestruct");
+        }
 
         if (tracking)
         {
@@ -76,15 +79,11 @@ public class FlyingSpike : MonoBehaviour
             // Velocity follows the facing, so damping sets how fast the spike can turn.
             rb.velocity = transform.forward * speed;
         }
-        else
-        {
-            StartCoroutine("Selfdestruct");
-        }
         Debug.DrawRay(transform.position, transform.forward * 10, Color.red);
 
         RaycastHit hit;
-        // The backward ray reaches 1 unit and hits only CollidableLayers.
-        if (Physics.Raycast(transform.position, -transform.forward, out hit, 1, CollidableLayers))
+        // The ray ahead reaches 1 unit and hits only CollidableLayers.
+        if (Physics.Raycast(transform.position, transform.forward, out hit, 1, CollidableLayers))
         {
            Instantiate(explosion, transform.position, transform.rotation);
             Destroy(gameObject);

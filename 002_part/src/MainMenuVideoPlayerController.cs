@@ -24,7 +24,7 @@ public class MainMenuVideoPlayerController : MonoBehaviour
     public void SetVideoSpeed(float playbackSpeed = 1f)
     {
         // Only sets the target, and Update carries out the change gradually.
-        if (videoPlayer.playbackSpeed != playbackSpeed)
+        if (TargetSpeed != playbackSpeed)
         {
             TargetSpeed = playbackSpeed;
         }

@@ -66,10 +66,11 @@ public class PauseController : MonoBehaviour
 
         if (EventSys != null)
         {
-            if (!PhotoCamera.activeSelf)
+            if (PhotoCamera == null || !PhotoCamera.activeSelf)
             {
                 // Start only counts while the EventSystem is enabled. Escape always counts.
-                // Neither does anything while the photo camera is active.
+                // Neither does anything while the photo camera is active; a scene with no player
+                // has none.
                 if ((InputManager.GetButtonDown("Start", PlayerID.One) && EventSys.enabled) || InputManager.GetKeyDown(KeyCode.Escape))
                 {
                     Resume();

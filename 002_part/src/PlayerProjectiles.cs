@@ -76,9 +76,9 @@ public class PlayerProjectiles : MonoBehaviour
             //Standard detection by raycast
             if (Physics.Raycast(transform.position, rb_obj.velocity.normalized, out hit, speed * Time.deltaTime, layermask, QueryTriggerInteraction.Collide))
             {
-                // Ray mode skips colliders that are both triggers and tagged Enemy; other triggers
-                // still count.
-                if (!(hit.collider.isTrigger && hit.collider.CompareTag("Enemy")))
+                // Ray mode, like sphere mode, accepts solid colliders and anything tagged Enemy,
+                // including triggers.
+                if (!(hit.collider.isTrigger) || hit.collider.CompareTag("Enemy"))
                 {
                     DamageTarget();
                 }

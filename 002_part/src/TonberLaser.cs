@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The beam runs along local -Y up to Range, and line points are offsets from this object.
+/// The beam runs along local -Y up to Range, and line points are in this object's local space.
 /// </summary>
 public class TonberLaser : MonoBehaviour
 {
@@ -24,15 +24,15 @@ public class TonberLaser : MonoBehaviour
     void Update()
     {
         Laser.SetPosition(0, Vector3.zero);
-        Laser.SetPosition(1, -(transform.up * Range));
+        Laser.SetPosition(1, -(Vector3.up * Range));
         LaserEndEffect.localPosition = Vector3.zero;
 
         // On a hit, beam, end effect and collider stop at the hit point. With no hit the collider
         // keeps its last size.
         if (Physics.Raycast(transform.position, -transform.up, out hit, Range))
         {
-            Laser.SetPosition(1, hit.point - transform.position);
-            LaserEndEffect.localPosition = hit.point - transform.position;
+            Laser.SetPosition(1, transform.InverseTransformPoint(hit.point));
+            LaserEndEffect.position = hit.point;
             // The collider is centred half way down the beam, e.g. a hit at 12 gives size 12 and
             // centre -6.
             Col.center = new Vector3(0, -hit.distance / 2, 0);

@@ -309,6 +309,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EggPawnWandersAroundItsPostWhileThePlayerIsAway()
+        {
+            Ground();
+            Player(new Vector3(0, 0, 200), Vector3.zero);
+            EggPawnBehaviour pawn = EggPawn("patrolRadious", 20f).Enemyed.GetComponent<EggPawnBehaviour>();
+            Set(pawn, "idleTime", 1f, "walkCicle", new AnimationCurve(new Keyframe(0, 1)));
+            EngineHost.RunFor(1.5f);
+            Assert.Equal(1, Get<int>(pawn, "action"));
+        }
+
+        [Fact]
         public void BadnikBrakesThenChasesTheSeenPlayerAndPatrolsOnceTheyAreGone()
         {
             Ground();

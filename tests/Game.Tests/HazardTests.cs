@@ -177,7 +177,7 @@ namespace Game.Tests
             GameObject[] fire = { Firepoint(new Vector3(-1, 2, 0), go.transform), Firepoint(new Vector3(1, 2, 0), go.transform) };
             Set(shooter, "Skin", go.AddComponent<Animator>(), "Firepos", fire, "Muzzles", fire.Select(f => At("Muzzle", Vector3.zero, f.transform, false)).ToArray(),
                 "turret", new[] { go }, "body", go, "bullet", Pellet<PelletController>(0).gameObject, "speed", 40f,
-                "turretRange", 100f, "brustFireCount", 2f, "brustFireInterval", 0.2f, "GunsFireInterval", 0.1f, "reloadTime", 5f);
+                "turretRange", 100f, "brustFireCount", 2f, "brustFireInterval", 0.2f, "GunsFireInterval", 0.1f, "reloadTime", 0.5f);
             Run(0.75f);
             Assert.True(Copies("Pellet").Length == 0 && shooter.Skin.GetBool("StartShooting") && go.GetComponent<AudioSource>().isPlaying);
             Run(0.2f);
@@ -185,6 +185,11 @@ namespace Game.Tests
             Assert.All(Copies("Pellet"), b => Assert.True(b.GetComponent<PelletController>().speed == 40 && b.velocity.z > 39));
             Run(0.9f);
             Assert.True(Copies("Pellet").Length == 4 && shooter.Skin.GetBool("StopShooting"));
+            // The reload runs from the end of the burst: the next one waits its reaction time too.
+            Run(1f);
+            Assert.Equal(4, Copies("Pellet").Length);
+            Run(0.4f);
+            Assert.Equal(6, Copies("Pellet").Length);
             BombLauncher launcher = At("Launcher", new Vector3(0, 10, 80)).AddComponent<BombLauncher>();
             Set(launcher, "Firepos", new[] { Firepoint(new Vector3(0, 10, 80), null), Firepoint(new Vector3(2, 10, 80), null) }, "bullet", Prefab("Bomb"),
                 "range", 30f, "speed", 30f, "reloadTime", 1f);
@@ -256,9 +261,17 @@ namespace Game.Tests
             Assert.True(spike.GetComponent<Rigidbody>().velocity.z > 20 && go.transform.position.z > 0.9f);
             Run(0.6f);
             Assert.True(spike == null && Copies("Boom").Length == 1 && uni.Spikes[1].GetComponent<FlyingSpike>().enabled);
+            Assert.True(Copies("Boom")[0].transform.position.z < 25);
             float closest = go.transform.position.z;
             Run(0.5f);
             Assert.True(go.transform.position.z < closest);
+            // One that stops steering with nothing to hit blows up once, 4 s later.
+            GameObject late = At("Late", new Vector3(10, 0, 25));
+            late.AddComponent<Rigidbody>().useGravity = false;
+            late.AddComponent<AudioSource>();
+            Set(late.AddComponent<FlyingSpike>(), "hellfireDist", 40f, "explosion", Prefab("Blast"));
+            Frames(90, 0.05f);
+            Assert.True(late == null && Copies("Blast").Length == 1);
         }
 
         // A needle patrolling a path along x, 50 up, over the ground.
@@ -315,6 +328,11 @@ namespace Game.Tests
             Run(4f);
             Assert.True(worm.patrolWP != Vector3.zero && worm.patrolWP.y == 0 && worm.patrolWP.magnitude <= 10);
             Assert.True(Vector3.Distance(worm.BodyParts[0].position, worm.BodyParts[1].position) < 3);
+            // A curve at 0 stops the worm, and its segments hold their places.
+            worm.SpeedCurve = new AnimationCurve(new Keyframe(0, 0));
+            Vector3 tail = worm.BodyParts[3].position;
+            Frames(2);
+            Assert.Equal(tail, worm.BodyParts[3].position);
         }
 
         // L8: the blink took 80% of the absolute detonation time, so late bombs blinked fast at once.
@@ -377,6 +395,8 @@ namespace Game.Tests
         {
             Ground();
             GameObject go = At("Laser", new Vector3(0, 12, 0));
+            // Its own box sits on the Ignore Raycast layer.
+            go.layer = 2;
             LineRenderer line = go.AddComponent<LineRenderer>();
             BoxCollider box = go.AddComponent<BoxCollider>();
             Transform end = At("End", go.transform.position, go.transform).transform;
@@ -387,6 +407,11 @@ namespace Game.Tests
             go.transform.position = new Vector3(0, 50, 0);
             Frames(1);
             Assert.True(line.GetPosition(1) == new Vector3(0, -30, 0) && end.localPosition == Vector3.zero && box.size == new Vector3(1, 12, 1));
+            // Tilted 60°, it meets the ground 24 along its own down, 20.8 to the side.
+            go.transform.position = new Vector3(0, 12, 0);
+            go.transform.rotation = Quaternion.Euler(0, 0, 60);
+            Frames(1);
+            Assert.True(Vector3.Distance(line.GetPosition(1), new Vector3(0, -24, 0)) < 1e-3f && Vector3.Distance(end.position, new Vector3(20.785f, 0, 0)) < 1e-3f);
         }
 
         [Fact]

@@ -252,19 +252,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RayShotsPassEnemyTriggersSphereShotsHitThemAndStrayShotsDespawn()
+        public void RayAndSphereShotsHitEnemyTriggersPassOtherTriggersAndStrayShotsDespawn()
         {
             EnemyHealth rayLane = Enemy(new Vector3(0f, 0f, 5f), 3, true);
             EnemyHealth sphereLane = Enemy(new Vector3(10f, 0f, 5f), 3, true);
             PlayerProjectiles ray = Shot(Vector3.zero);
-            ray.despawnTime = 1f;
             PlayerProjectiles sphere = Shot(new Vector3(10f, 0f, 0f), 0.5f);
+            var ring = new GameObject("Ring");
+            ring.transform.position = new Vector3(-10f, 0f, 5f);
+            ring.AddComponent<SphereCollider>().isTrigger = true;
+            PlayerProjectiles stray = Shot(new Vector3(-10f, 0f, 0f));
+            stray.despawnTime = 1f;
             Frames(30);
-            Assert.Equal(3, rayLane.HP);
+            Assert.Equal(2, rayLane.HP);
             Assert.Equal(2, sphereLane.HP);
-            Assert.True(ray != null);
+            Assert.True(stray != null);
             Frames(35);
-            Assert.True(ray == null);
+            Assert.True(stray == null);
         }
 
         static CameraTargetController Zone(out HedgeCamera cam, out ActionManager actions)

@@ -94,7 +94,7 @@ namespace Game.Tests
         }
 
         // A stage's pause canvas, HUD and photo camera, as the level scene holds them.
-        void MakeScene()
+        void MakeScene(bool withPlayer = true)
         {
             MakePlayer();
             var photoObject = new GameObject("PhotoCamera");
@@ -130,6 +130,7 @@ namespace Game.Tests
             profile.AddSettings<AmbientOcclusion>();
             profile.AddSettings<ScreenSpaceReflections>();
             pause.postprocesses.volume.profile = profile;
+            player.gameObject.SetActive(withPlayer);
             pause.gameObject.SetActive(true);
         }
 
@@ -192,6 +193,14 @@ namespace Game.Tests
             Press(KeyCode.Escape);
             Assert.False(pause.PauseUI.activeSelf);
             Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void AStageWithNoPlayerStillPausesOnEscape()
+        {
+            MakeScene(false);
+            Press(KeyCode.Escape);
+            Assert.True(pause.PauseUI.activeSelf);
         }
 
         [Fact]

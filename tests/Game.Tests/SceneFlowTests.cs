@@ -363,6 +363,26 @@ namespace Game.Tests
             finger.changeRotation();
             Frames(1);
             Assert.Equal(20f, finger.transform.eulerAngles.y, 2);
+            // Under a turned hand it blends its own local turn, and against a reference it gets
+            // back the turn it had relative to it.
+            Transform hand = new GameObject("Hand").transform;
+            hand.rotation = Quaternion.Euler(0f, 90f, 0f);
+            finger.transform.SetParent(hand);
+            finger.transform.localRotation = Quaternion.identity;
+            finger.changeRotationImediate();
+            Assert.Equal(110f, finger.transform.eulerAngles.y, 2);
+            finger.changeRotation();
+            Frames(1);
+            Assert.Equal(120f, finger.transform.eulerAngles.y, 2);
+            finger.reference = hand;
+            finger.fetchOnEdit = true;
+            Frames(1);
+            finger.fetchOnEdit = false;
+            hand.rotation = Quaternion.Euler(0f, 180f, 0f);
+            finger.transform.localRotation = Quaternion.identity;
+            finger.changeRotation();
+            Frames(1);
+            Assert.Equal(195f, finger.transform.eulerAngles.y, 2);
         }
 
         [Fact]
