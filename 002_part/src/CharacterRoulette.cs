@@ -66,7 +66,7 @@ public class CharacterRoulette : MonoBehaviour
             }
         }
 
-        if (CharacterSelectPage.activeSelf)
+        if (CharacterSelectPage != null && CharacterSelectPage.activeSelf)
         {
             // Target angle is currentSelection * DivisorAngle. With 4 characters, selection 2
             // gives 180°. Lerp with RotatingSpeed * deltaTime eases toward it each frame.

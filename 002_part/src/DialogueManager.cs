@@ -175,6 +175,7 @@ public class DialogueManager : MonoBehaviour
             timer += forceProgress ? Time.deltaTime * 20 : Time.deltaTime;
             if (timer > AutoProgressionTimer)
             {
+                timer = 0;
                 DisplayNextSentence();
              }
 

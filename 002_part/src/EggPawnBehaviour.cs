@@ -249,6 +249,11 @@ public class EggPawnBehaviour : MonoBehaviour
         timer = canSeePlayer ? (-idleTime / 1.4f) : -idleTime;
         action = (int)AIActions.Idle;
         walkCicleControl = 0;
+        // A swing cut short leaves the shield collider off, so it is turned back on here.
+        if (shieldCol != null)
+        {
+            shieldCol.enabled = true;
+        }
     }
 
     void Idle()

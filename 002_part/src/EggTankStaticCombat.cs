@@ -410,7 +410,12 @@ public class EggTankStaticCombat : MonoBehaviour
         Debug.Log("RaiseShield");
         
         if(!ShieldUp)
-        ShieldRoutine = StartCoroutine(RaiseShield());
+        {
+            // A LowerShield still shrinking it is stopped first, so one routine sets the scale.
+            if (ShieldRoutine != null)
+                StopCoroutine(ShieldRoutine);
+            ShieldRoutine = StartCoroutine(RaiseShield());
+        }
         
     }
 

@@ -80,9 +80,9 @@ public class EggTurretController : MonoBehaviour
             futurepos = predictedPosition(target.transform.position, transform.position, trb.velocity, BulletSpeed);
             Vector3 futurepos2 = (futurepos - transform.position).normalized;
 
-            // y × 90 is linear in the sine: y 0.5 gives 45 against MinAngle and MaxAngle, where
-            // the elevation is 30°.
-            if (futurepos2.y * 90 > MaxAngle || futurepos2.y * 90 < MinAngle)
+            // The elevation in degrees is checked against MinAngle and MaxAngle: y 0.5 gives 30°.
+            float elevation = Mathf.Asin(futurepos2.y) * Mathf.Rad2Deg;
+            if (elevation > MaxAngle || elevation < MinAngle)
             {
                 InReach = false;
             }

@@ -475,6 +475,8 @@ public class NewMotobugBehaviour : MonoBehaviour
     {
         lastaction = action;
         action = 0;
+        // A jump readied in the chase is dropped with it.
+        readyJump = false;
         enemyAnitor.SetInteger("Action", 0);
         ///On the idle state the timer is the countdown to start patrol
         timer = -idleTimeout;
@@ -664,6 +666,7 @@ public class NewMotobugBehaviour : MonoBehaviour
         lastaction = action;
 
         action = 3;
+        readyJump = false;
 
         enemyAnitor.SetInteger("Action", action);
         enemyAnitor.SetTrigger("ChangeAction");
@@ -778,7 +781,8 @@ public class NewMotobugBehaviour : MonoBehaviour
                 {
                     enemyAnitor.SetBool("Release", true);
                     sndBurnout = false;
-                    playSound(chargeReleaseSound, false, true);
+                    // Forced once; later steps leave the release sound playing.
+                    playSound(chargeReleaseSound, false, audioSrc.clip != chargeReleaseSound);
                 }
 
 

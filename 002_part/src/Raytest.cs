@@ -78,11 +78,11 @@ public class Raytest : MonoBehaviour
             // previous one, e.g. Range 10 and 12 used gives 2 back.
             if((Range - _dist) > 0)
             {
-                _final = _lastPos + _hitdir * (Range - _dist);
+                _final = _lastPos + _hitdir.normalized * (Range - _dist);
             }
             else
             {
-                _final = _lastPos + _lasthitdir * (Range - _dist);
+                _final = _lastPos + _lasthitdir.normalized * (Range - _dist);
             }
             Debug.DrawRay(_lastPos, _hitdir * (Range - _dist), Color.white);
 

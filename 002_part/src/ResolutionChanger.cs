@@ -92,8 +92,8 @@ public class ResolutionChanger : MonoBehaviour
         CurrentVsync.text = Vsync.isOn ? "Yes" : "No";
     }
 
-    private float ResTest(Resolution res)
+    private long ResTest(Resolution res)
     {
-        return (res.width * res.width) * res.height + res.refreshRate;
+        return ((long)res.width * res.width) * res.height + res.refreshRate;
     }
 }

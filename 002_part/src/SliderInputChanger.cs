@@ -67,14 +67,14 @@ public class SliderInputChanger : MonoBehaviour
             }
 
             ui_Slider.value = PlayerPrefs.GetFloat(m_inputActionName[0]);
-            info.text = ui_Slider.value.ToString("F2");
+            info.text = (ui_Slider.value * ValueMultiplier).ToString("F2");
         }
 
         if (m_ChangeType == ChangeType.CamSpeed)
         {
             // 0.2 is used only while no value is stored. Only the first action name is used here.
             ui_Slider.value = PlayerPrefs.GetFloat(m_inputActionName[0],0.2f);
-            info.text = ui_Slider.value.ToString("F2");
+            info.text = (ui_Slider.value * ValueMultiplier).ToString("F2");
         }
     }
 

@@ -17,7 +17,7 @@ public class ViewDistanceChanger : MonoBehaviour
     {
         // The slider counts thousands of units, so the default of 8000 puts it at 8.
         vDSlider.value = (PlayerPrefs.GetFloat("ViewDistance", 8000) / 1000);
-        visualValue.text = (vDSlider.value * 1000).ToString("0f");
+        visualValue.text = (vDSlider.value * 1000).ToString("0");
     }
 
     public void onValueChange(float value)
@@ -25,7 +25,7 @@ public class ViewDistanceChanger : MonoBehaviour
         // The value is stored and applied in full units, for example 12 becomes 12000.
         value *= 1000;
         PlayerPrefs.SetFloat("ViewDistance", value);
-       visualValue.text = value.ToString("0f");
+       visualValue.text = value.ToString("0");
         AliasController.ChangeViewDistance(value);
     }
 }
