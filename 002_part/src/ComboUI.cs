@@ -319,11 +319,12 @@ public class ComboUI : MonoBehaviour
 
     private void updateMultiplier()
     {
+        // Either branch stops the running fade; the hiding one then starts a new one.
+        if (multiplierFade != null)
+            StopCoroutine(multiplierFade);
         // A multiplier of 1 or less counts as none and hides the label.
         if (ComboSystem.Multiplier > 1)
         {
-            if (multiplierFade != null)
-                StopCoroutine(multiplierFade);
             // The pop plays only when the multiplier rises, not on every frame it is shown.
             if (multiplier < ComboSystem.Multiplier)
             {
@@ -346,8 +347,6 @@ public class ComboUI : MonoBehaviour
         {
             // Reset to 0 so the next rise above 1 plays the pop again.
             multiplier = 0;
-            if (multiplierFade != null)
-                StopCoroutine(multiplierFade);
             multiplierFade = StartCoroutine(multiplierFadeOut());
         }
     }

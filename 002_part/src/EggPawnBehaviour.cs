@@ -249,7 +249,7 @@ public class EggPawnBehaviour : MonoBehaviour
         timer = canSeePlayer ? (-idleTime / 1.4f) : -idleTime;
         action = (int)AIActions.Idle;
         walkCicleControl = 0;
-        // A swing cut short leaves the shield collider off, so it is turned back on here.
+        // A swing, ended or cut short, leaves the shield collider off, so it is turned back on here.
         if (shieldCol != null)
         {
             shieldCol.enabled = true;
@@ -391,12 +391,9 @@ public class EggPawnBehaviour : MonoBehaviour
         // Aim at player
         var lookpos = player.transform.position + (Vector3.up * 1.5f);
         TurnTowardsPlayer(lookpos, meleeCorrection, meleePointSpeed);
+        // IdleStart turns the shield collider back on.
         if (timer > 0)
         {
-            if (shieldCol != null)
-            {
-                shieldCol.enabled = true;
-            }
             IdleStart();
         }
     }
