@@ -274,13 +274,13 @@ public class BataBataBehaviour : MonoBehaviour
     void patrol()
     {
         // Only horizontal distance counts for reaching the waypoint.
-        Vector3 heightDiff = (patrolWP - transform.position);
-        heightDiff.y = 0;
-        if ((heightDiff).sqrMagnitude > (patrolCompletitionRange * patrolCompletitionRange))
+        Vector3 horizontalDiff = patrolWP - transform.position;
+        horizontalDiff.y = 0;
+        if (horizontalDiff.sqrMagnitude > (patrolCompletitionRange * patrolCompletitionRange))
         {
             // Curve time is scaled: at timer 2 s with multiplier 0.5 the curve is sampled at 1.
             float aceleration = patrolAcel.Evaluate(timer * patrolLerpTimeMult);
-            Vector3 direction = (patrolWP - transform.position);
+            Vector3 direction = patrolWP - transform.position;
             turnTowardsDir(patrolWP, Vector3.zero, patrolLerpRotation);
             if (grounded)
             {
@@ -321,14 +321,14 @@ public class BataBataBehaviour : MonoBehaviour
             if (!JetEngine_R.isPlaying) { JetEngine_R.Play(); }
 
             // The offset is rotated by that transform's rotation, so it turns with it.
-            Vector3 offset = (player.Resources.Sounds.transform.rotation * (chasePlayerOffset + chasePlayerOffsetExtra));
+            Vector3 offset = player.Resources.Sounds.transform.rotation * (chasePlayerOffset + chasePlayerOffsetExtra);
             // With the default -5, the target point is raised 5 units while the player is out of
             // water.
             if (player.IsUnderwater == false)
             { offset.y -= UnderwaterChaseVerticalChange; }
             Vector3 playerVelocity = player.p_rigidbody.velocity;
 
-            chaseDir = ((player.transform.position + offset) - (transform.position));
+            chaseDir = (player.transform.position + offset) - transform.position;
             // Catch-up term grows with squared distance: 20 units away gives 400 * 0.03 = 12. The
             // 250 cap is reached at about 91 units.
             float DistanceFix = Mathf.Min(chaseMaxDistanceMult, chaseDir.sqrMagnitude * 0.03f);
@@ -388,13 +388,13 @@ public class BataBataBehaviour : MonoBehaviour
             enemyAnitor.SetBool("Release", false);
 
             Vector3 targetPos = player.transform.position;
-            Vector3 heightDiff = targetPos - transform.position;
-            heightDiff.y = 0;
+            Vector3 horizontalDiff = targetPos - transform.position;
+            horizontalDiff.y = 0;
             // Inside ROCompletitionRange the ram ends and a wind-up three times longer follows.
-            if ((heightDiff).sqrMagnitude > ROCompletitionRange * ROCompletitionRange)
+            if (horizontalDiff.sqrMagnitude > ROCompletitionRange * ROCompletitionRange)
             {
                 float acelration = ROAceleration.Evaluate(timer * ROAcelTimerMult);
-                Vector3 direction = (targetPos - transform.position);
+                Vector3 direction = targetPos - transform.position;
                 // Against an airborne player the ram stays level at the enemy's own height.
                 if (!player.Grounded && !IsFlying)
                 {
@@ -487,7 +487,7 @@ public class BataBataBehaviour : MonoBehaviour
             wp = player.transform.position;
         }
         wp.y = transform.position.y;
-        return (wp);
+        return wp;
     }
     void turnTowardsDir(Vector3 targetdir, Vector3 correctDirection, float rotationLerp)
     {
@@ -572,7 +572,7 @@ public class BataBataBehaviour : MonoBehaviour
             // The enemy is snapped to the spring's first child before the launch velocity is set.
             Spring_Proprieties spring = col.GetComponent<Spring_Proprieties>();
             // activate spring lock
-            transform.position = (col.transform.GetChild(0).position);
+            transform.position = col.transform.GetChild(0).position;
             if (col.GetComponent<AudioSource>())
             { col.GetComponent<AudioSource>().Play(); };
             if (spring.IsAdditive == true)

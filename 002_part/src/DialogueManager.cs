@@ -354,11 +354,11 @@ public class DialogueManager : MonoBehaviour
         }
         if (dialogue.sentences[0].ActorPose_CS != null)
         {
-            Character_CS.sprite = dialogue.sentences[0].ActorPose_CS; ;
+            Character_CS.sprite = dialogue.sentences[0].ActorPose_CS;
         }
         if (dialogue.sentences[0].ActorPose_CM != null)
         {
-            Character_CM.sprite = dialogue.sentences[0].ActorPose_CM; ;
+            Character_CM.sprite = dialogue.sentences[0].ActorPose_CM;
         }
         if (dialogue.sentences[0].Background != null)
         {
@@ -384,13 +384,13 @@ public class DialogueManager : MonoBehaviour
         float delay = ChatDelay.Dequeue();
         float typing = ChatTyping.Dequeue();
         int boxpos = BoxPosition.Dequeue();
-        Sprite poseA = Character_L_Sprites.Dequeue();
-        Sprite poseB = Character_R_Sprites.Dequeue();
+        Sprite poseL = Character_L_Sprites.Dequeue();
+        Sprite poseR = Character_R_Sprites.Dequeue();
         Sprite poseC = Character_C_Sprites.Dequeue();
         Sprite poseCS = Character_CS_Sprites.Dequeue();
         Sprite poseCM = Character_CM_Sprites.Dequeue();
-        bool displayA = Char_L_Display.Dequeue();
-        bool displayB = Char_R_Display.Dequeue();
+        bool displayL = Char_L_Display.Dequeue();
+        bool displayR = Char_R_Display.Dequeue();
         bool displayC = Char_C_Display.Dequeue();
         AudioClip Voice = Voice_Line.Dequeue();
         AudioClip Enviorimentsound = EnviorimentClip.Dequeue();
@@ -433,40 +433,40 @@ public class DialogueManager : MonoBehaviour
         }
 
         // Character images
-        if (poseA != null)
+        if (poseL != null)
         {
             if (c_Char_L != null)
                 StopCoroutine(c_Char_L);
             if (char_BL_displayed)
             {
                 Debug.Log("Change to Display L A");
-                Character_L.sprite = poseA;
+                Character_L.sprite = poseL;
                 char_BL_displayed = false;
                 c_Char_L = StartCoroutine(SwapImages(Character_L, Character_LB, CharacterSwapSpeed, CharacterSwapCurve));
             }
             else
             {
                 Debug.Log("Change to Display L B");
-                Character_LB.sprite = poseA;
+                Character_LB.sprite = poseL;
                 char_BL_displayed = true;
                 c_Char_L = StartCoroutine(SwapImages(Character_LB, Character_L, CharacterSwapSpeed, CharacterSwapCurve));
             }
         }
-        if (poseB != null)
+        if (poseR != null)
         {
             if (c_Char_R != null)
                 StopCoroutine(c_Char_R);
             if (char_BR_displayed)
             {
                 Debug.Log("Change to Display R A");
-                Character_R.sprite = poseB;
+                Character_R.sprite = poseR;
                 char_BR_displayed = false;
                 c_Char_R = StartCoroutine(SwapImages(Character_R, Character_RB, CharacterSwapSpeed, CharacterSwapCurve));
             }
             else
             {
                 Debug.Log("Change to Display R B");
-                Character_RB.sprite = poseB;
+                Character_RB.sprite = poseR;
                 char_BR_displayed = true;
                 c_Char_R = StartCoroutine(SwapImages(Character_RB, Character_R, CharacterSwapSpeed, CharacterSwapCurve));
             }
@@ -529,8 +529,8 @@ public class DialogueManager : MonoBehaviour
             }
         }
         //Animation for chars
-        Char_L_Anim.SetBool("Display", displayA);
-        Char_R_Anim.SetBool("Display", displayB);
+        Char_L_Anim.SetBool("Display", displayL);
+        Char_R_Anim.SetBool("Display", displayR);
         Char_C_Anim.SetBool("Display", displayC);
 
         //Background
@@ -730,20 +730,20 @@ public class DialogueManager : MonoBehaviour
     /// curve evaluated from f = 1 down to 0 and ends at alpha 0. At f = 0.5 the first is already at
     /// 0.875.
     /// </summary>
-    IEnumerator SwapImages(Image ImageToFadeOut, Image ImageToFadeIn, float SwapSpeed, AnimationCurve curve)
+    IEnumerator SwapImages(Image ImageToFadeIn, Image ImageToFadeOut, float SwapSpeed, AnimationCurve curve)
     {
-        ImageToFadeOut.transform.SetAsLastSibling();
+        ImageToFadeIn.transform.SetAsLastSibling();
         for (float f = 1f; f > 0; f -= Time.deltaTime * SwapSpeed)
         {
-            float Fadeintime = curve.Evaluate(f);
-            ImageToFadeOut.color = new Color(1, 1, 1, 1 - Mathf.Pow(f, 3));
-            ImageToFadeIn.color = new Color(1, 1, 1, (Fadeintime));
+            float fadeOutAlpha = curve.Evaluate(f);
+            ImageToFadeIn.color = new Color(1, 1, 1, 1 - Mathf.Pow(f, 3));
+            ImageToFadeOut.color = new Color(1, 1, 1, fadeOutAlpha);
             
             yield return new WaitForEndOfFrame();
         }
         // The loop stops before f reaches 0, so the final alphas are set exactly here.
-        ImageToFadeOut.color = new Color(1, 1, 1, 1);
-        ImageToFadeIn.color = new Color(1, 1, 1, 0);
+        ImageToFadeIn.color = new Color(1, 1, 1, 1);
+        ImageToFadeOut.color = new Color(1, 1, 1, 0);
     }
     void updateInputs()
     {

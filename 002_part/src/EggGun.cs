@@ -84,12 +84,12 @@ public class EggGun : MonoBehaviour
                 {
                     // TargetLerp blends from this transform's forward (0) to the direction of the
                     // offset target point (1).
-                    var pos = target != null? Vector3.Lerp(transform.forward, ((target.position + targetOffset) - Firepos.position).normalized,TargetLerp) : transform.forward;
+                    var aimDir = target != null? Vector3.Lerp(transform.forward, ((target.position + targetOffset) - Firepos.position).normalized,TargetLerp) : transform.forward;
                     // The spread vector is added to a unit direction before scaling by
                     // pelletSpeed. With accuracy 0.05, direction and speed vary by up to 5%.
                     var randomdir = Random.insideUnitSphere * accuracy;
-                    // Lerp with t = 1 returns pos, so direction always equals pos.
-                    var direction = Vector3.Lerp(Firepos.forward, pos, 1f);
+                    // Lerp with t = 1 returns aimDir, so direction always equals aimDir.
+                    var direction = Vector3.Lerp(Firepos.forward, aimDir, 1f);
                     if (pellet != null)
                     {
                         NonPredicteablePellet(randomdir, direction);

@@ -107,12 +107,12 @@ public class EggShooterCont : MonoBehaviour
 
     void firepellet(GameObject firepos)
     {
-        float dist = (firepos.transform.position - target.transform.position).sqrMagnitude;
+        float sqrDist = (firepos.transform.position - target.transform.position).sqrMagnitude;
         GameObject cloneBullet = Instantiate(bullet, firepos.transform.position, firepos.transform.rotation);
         // Aims 2 units above the target along its up axis. The spread radius is max(sqrDist/1000,
         // 2): at 30 units the squared distance is 900, giving 2; at 100 units it is 10000, giving
         // 10.
-        cloneBullet.GetComponent<Rigidbody>().velocity = ((target.transform.position + (target.transform.up * 2) + (Random.insideUnitSphere * Mathf.Max(dist/1000,2) )) - firepos.transform.position).normalized * speed;
+        cloneBullet.GetComponent<Rigidbody>().velocity = ((target.transform.position + (target.transform.up * 2) + (Random.insideUnitSphere * Mathf.Max(sqrDist/1000,2) )) - firepos.transform.position).normalized * speed;
         cloneBullet.GetComponent<PelletController>().speed = speed;
         Firesound.Play();
     }
@@ -162,8 +162,8 @@ public class EggShooterCont : MonoBehaviour
         /////////////face player//////////////
         if (target != null)
         {
-            float yaw = target.transform.position.y - transform.position.y - 5f;
-            Skin.SetFloat("Direction", yaw);
+            float heightDiff = target.transform.position.y - transform.position.y - 5f;
+            Skin.SetFloat("Direction", heightDiff);
         }
        
     }

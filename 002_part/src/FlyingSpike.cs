@@ -37,17 +37,17 @@ public class FlyingSpike : MonoBehaviour
     /// </summary>
     Vector3 predictedPosition(Vector3 targetPosition, Vector3 shooterPosition, Vector3 targetVelocity, float projectileSpeed)
     {
-        Vector3 targetToShooter = targetPosition - shooterPosition;
+        Vector3 shooterToTarget = targetPosition - shooterPosition;
 
         // The angle at the target between its velocity and the line back to the shooter.
-        float Angle = Vector3.Angle(-targetToShooter, targetVelocity) * Mathf.Deg2Rad;
+        float Angle = Vector3.Angle(-shooterToTarget, targetVelocity) * Mathf.Deg2Rad;
 
         if (targetVelocity.magnitude == 0 || (targetVelocity.magnitude > projectileSpeed && Mathf.Sin(Angle) / projectileSpeed > Mathf.Cos(Angle) / targetVelocity.magnitude))
             return targetPosition;
         else
         {
             float InterceptAngle = Mathf.Asin((Mathf.Sin(Angle) * targetVelocity.magnitude) / projectileSpeed);
-            return targetPosition + (targetVelocity * (targetToShooter.magnitude / Mathf.Sin(Mathf.PI - Angle - InterceptAngle)) * Mathf.Sin(InterceptAngle)/ targetVelocity.magnitude);
+            return targetPosition + (targetVelocity * (shooterToTarget.magnitude / Mathf.Sin(Mathf.PI - Angle - InterceptAngle)) * Mathf.Sin(InterceptAngle)/ targetVelocity.magnitude);
         }
     }
 
@@ -63,13 +63,13 @@ public class FlyingSpike : MonoBehaviour
 
         if (tracking)
         {
-            Vector3 vitpr = predictedPosition(target.transform.position, transform.position, Player.p_rigidbody.velocity, speed);
+            Vector3 predictedPos = predictedPosition(target.transform.position, transform.position, Player.p_rigidbody.velocity, speed);
             // When far away it aims hellfireHeight above the intercept so the path arcs down. Up
             // close it aims 2 units up.
-            if (Vector3.Distance(transform.position, vitpr) > hellfireDist)
-                futurepos = vitpr + target.transform.up * hellfireHeight;
+            if (Vector3.Distance(transform.position, predictedPos) > hellfireDist)
+                futurepos = predictedPos + target.transform.up * hellfireHeight;
             else
-                futurepos = vitpr + target.transform.up * 2;
+                futurepos = predictedPos + target.transform.up * 2;
 
 
 

@@ -444,14 +444,14 @@ public class GameHandler : MonoBehaviour
                     g.MetalPartsCollected[ID] = true;
                     // Counts every collected piece after this one is marked. Example: with 3 of 4
                     // parts held, taking the fourth shows "(4/4)" and unlocks Metal.
-                    int old = 0;
+                    int collectedCount = 0;
                     for (int i = 0; i < g.MetalPartsCollected.Length; i++)
                     {
                         if (g.MetalPartsCollected[i])
-                            old += 1;
+                            collectedCount += 1;
                     }
-                    NotificationSystem.Showhint("Metal Part collected!", "You collected a new part of Metal(" + old + "/" + g.MetalPartsCollected.Length + ")", 5f, true, true);
-                    if (old == g.MetalPartsCollected.Length)
+                    NotificationSystem.Showhint("Metal Part collected!", "You collected a new part of Metal(" + collectedCount + "/" + g.MetalPartsCollected.Length + ")", 5f, true, true);
+                    if (collectedCount == g.MetalPartsCollected.Length)
                         UnlockCharacter(Character.Metal);
                     SaveSystem.SaveGame();
                 }
@@ -463,14 +463,14 @@ public class GameHandler : MonoBehaviour
                 if (g.EmeraldsCollected[ID] == false)
                 {
                     g.EmeraldsCollected[ID] = true;
-                    int old = 0;
+                    int collectedCount = 0;
                     for (int i = 0; i < g.EmeraldsCollected.Length; i++)
                     {
                         if (g.EmeraldsCollected[i])
-                            old += 1;
+                            collectedCount += 1;
                     }
-                    NotificationSystem.Showhint("Emerald collected!", "You collected a new emerald!(" + old + "/" + g.EmeraldsCollected.Length + ")", 5f, true, true);
-                    if (old == g.EmeraldsCollected.Length)
+                    NotificationSystem.Showhint("Emerald collected!", "You collected a new emerald!(" + collectedCount + "/" + g.EmeraldsCollected.Length + ")", 5f, true, true);
+                    if (collectedCount == g.EmeraldsCollected.Length)
                         UnlockCharacter(Character.SuperSonic);
                     SaveSystem.SaveGame();
                 }
@@ -481,14 +481,14 @@ public class GameHandler : MonoBehaviour
                 if (g.EmblemsCollected[ID] == false)
                 {
                     g.EmblemsCollected[ID] = true;
-                    int old = 0;
+                    int collectedCount = 0;
                     for (int i = 0; i < g.EmblemsCollected.Length; i++)
                     {
                         if (g.EmblemsCollected[i])
-                            old += 1;
+                            collectedCount += 1;
                     }
-                    NotificationSystem.Showhint("Emblem collected!", "You collected a new emblem!(" + old + "/" + g.EmblemsCollected.Length + ")", 5f, true, true);
-                    if (old == g.EmblemsCollected.Length)
+                    NotificationSystem.Showhint("Emblem collected!", "You collected a new emblem!(" + collectedCount + "/" + g.EmblemsCollected.Length + ")", 5f, true, true);
+                    if (collectedCount == g.EmblemsCollected.Length)
                         UnlockCharacter(Character.ClassicSonic);
                     SaveSystem.SaveGame();
                 }

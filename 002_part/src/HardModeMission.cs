@@ -15,10 +15,10 @@ public class HardModeMission : MonoBehaviour
     void Start()
     {
         // Overrides level scoring and needs a LevelProperties in the scene.
-        LevelProperties temp = FindObjectOfType<LevelProperties>();
-        temp.Maxpoints = Maxpoints;
-        temp.Mintime = Mintime;
-        temp.Maxtime = Maxtime;
+        LevelProperties levelProperties = FindObjectOfType<LevelProperties>();
+        levelProperties.Maxpoints = Maxpoints;
+        levelProperties.Mintime = Mintime;
+        levelProperties.Maxtime = Maxtime;
         // Runs once in Start. FindObjectsOfType skips inactive objects, and anything spawned later
         // is untouched.
         if (NoRings)

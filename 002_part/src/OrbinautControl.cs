@@ -109,9 +109,9 @@ public class OrbinautControl : MonoBehaviour
         // Squared distance: 900 is 30 units.
         if ((Player.position - transform.position).sqrMagnitude < SqrDetectDistance)
         {
-            Vector3 tmpds = Vector3.MoveTowards(transform.position, Player.position, step * Time.fixedDeltaTime);
-            tmpds.y = transform.position.y;
-            transform.position = tmpds;
+            Vector3 newPos = Vector3.MoveTowards(transform.position, Player.position, step * Time.fixedDeltaTime);
+            newPos.y = transform.position.y;
+            transform.position = newPos;
         }
     }
 }

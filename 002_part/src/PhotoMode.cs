@@ -65,10 +65,10 @@ public class PhotoMode : MonoBehaviour
 		// player level.
 		PlayerBhysics Player = FindObjectOfType<PlayerBhysics>();
 		transform.position = Player.Resources.MainCamera.transform.position;
-		Vector3 l = (Player.transform.position - transform.position).normalized;
+		Vector3 toPlayer = (Player.transform.position - transform.position).normalized;
 
-		l.y = 0;
-		transform.rotation = Quaternion.LookRotation(l);
+		toPlayer.y = 0;
+		transform.rotation = Quaternion.LookRotation(toPlayer);
 		PhotoCamera.fieldOfView = currentFOV;
 	}
 	private void OnDisable()
@@ -96,7 +96,7 @@ public class PhotoMode : MonoBehaviour
 		if (MoveSpeed != 0)
 		{
 			// Unscaled time keeps the camera working while time scale is zero.
-			currentSpeed += (MoveSpeed) * Time.unscaledDeltaTime * (lerpSpeed * 40);
+			currentSpeed += MoveSpeed * Time.unscaledDeltaTime * (lerpSpeed * 40);
 			currentSpeed = Mathf.Clamp(currentSpeed, MinSpeed, MaxSpeed);
 		}
 		Vector3 Direction = new Vector3(GetAxis("Horizontal"), 0, -GetAxis("Vertical"));
@@ -106,7 +106,7 @@ public class PhotoMode : MonoBehaviour
 		Direction.y = 0;
 		if (Direction.sqrMagnitude > 0.125f)
 		{
-			Velocity = Vector3.Lerp(Velocity, Direction.normalized * currentSpeed, Time.unscaledDeltaTime * (lerpSpeed));
+			Velocity = Vector3.Lerp(Velocity, Direction.normalized * currentSpeed, Time.unscaledDeltaTime * lerpSpeed);
 		}
 		else
 		{
@@ -120,11 +120,11 @@ public class PhotoMode : MonoBehaviour
 		{
 			if (GetButton("A-Jump"))
 			{
-				Velocity.y = Mathf.Lerp(Velocity.y, currentSpeed, Time.unscaledDeltaTime * (lerpSpeed));
+				Velocity.y = Mathf.Lerp(Velocity.y, currentSpeed, Time.unscaledDeltaTime * lerpSpeed);
 			}
 			else if (GetButton("X-Stomp"))
 			{
-				Velocity.y = Mathf.Lerp(Velocity.y, -currentSpeed, Time.unscaledDeltaTime * (lerpSpeed));
+				Velocity.y = Mathf.Lerp(Velocity.y, -currentSpeed, Time.unscaledDeltaTime * lerpSpeed);
 			}
 			else
 			{
@@ -186,7 +186,7 @@ public class PhotoMode : MonoBehaviour
 		float Zoom = ((GetButton("B-Bounce") ? 1 : 0) - (GetButton("Y-LightDash") ? 1 : 0));
 		if (Zoom != 0)
 		{
-			currentFOV += (Zoom) * Time.unscaledDeltaTime * (lerpFOV);
+			currentFOV += Zoom * Time.unscaledDeltaTime * lerpFOV;
 			currentFOV = Mathf.Clamp(currentFOV, MinFOV, MaxFOV);
 			PhotoCamera.fieldOfView = currentFOV;
 		}
@@ -197,7 +197,7 @@ public class PhotoMode : MonoBehaviour
 			return;
 		if (GetButtonDown("Select"))
 		{
-			ScreenCapture.CaptureScreenshot(ScreenCapDirectory + "Sonic GT" + (System.DateTime.Now.ToString("M_d_hh_mm_ss")) + fileType, 1);
+			ScreenCapture.CaptureScreenshot(ScreenCapDirectory + "Sonic GT" + System.DateTime.Now.ToString("M_d_hh_mm_ss") + fileType, 1);
 			Debug.Log("ScreenCapture Taken!");
 			Debug.Log("ScreenCap Location: " + ScreenCapDirectory);
 			Snap.Play();

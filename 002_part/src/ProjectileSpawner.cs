@@ -33,13 +33,13 @@ public class ProjectileSpawner : MonoBehaviour
             // horizontally.
             Vector3 _random = Random.insideUnitSphere * randomradious;
             _random.y = 0;
-            var temp = Instantiate(Projectile, transform.position + _random, Quaternion.identity);
+            var pellet = Instantiate(Projectile, transform.position + _random, Quaternion.identity);
             once = true;
-            temp.GetComponent<Rigidbody>().velocity = Direction;
+            pellet.GetComponent<Rigidbody>().velocity = Direction;
             // speed must match the velocity, because PelletController rescales to it while homing
             // and uses it for cast length.
-            temp.speed = Direction.magnitude;
-            temp.target = player.transform;
+            pellet.speed = Direction.magnitude;
+            pellet.target = player.transform;
             // With a pooler the spawner is returned and disabled. Without one it stays active, and
             // once blocks further shots.
             if(ObjectPooler.Instance != null)

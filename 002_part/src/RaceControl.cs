@@ -33,11 +33,11 @@ public class RaceControl : MonoBehaviour
         Racer.currentStats = RacerStats;
         // Spacing is at least 1/200 of the path, so each lookup takes about 200 samples at most.
         // E.g. a 10000 path gives spacing 50 even with 30 set.
-        DetectionDivisors = Mathf.Max((RacePath.Length / 200), DetectionDivisors);
-        LevelProperties temp = FindObjectOfType<LevelProperties>();
-        temp.Maxpoints = Maxpoints;
-        temp.Mintime = Mintime;
-        temp.Maxtime = Maxtime;
+        DetectionDivisors = Mathf.Max(RacePath.Length / 200, DetectionDivisors);
+        LevelProperties levelProperties = FindObjectOfType<LevelProperties>();
+        levelProperties.Maxpoints = Maxpoints;
+        levelProperties.Mintime = Mintime;
+        levelProperties.Maxtime = Maxtime;
     }
 
     // Update is called once per frame
@@ -110,10 +110,10 @@ public class RaceControl : MonoBehaviour
 
         while (check < RacePath.Length)
         {
-            float _temp = (RacePath.GetSampleAtDistance(check).location + RacePath.transform.position - ColPos).sqrMagnitude;
-            if (_temp < _diff)
+            float _sqrDist = (RacePath.GetSampleAtDistance(check).location + RacePath.transform.position - ColPos).sqrMagnitude;
+            if (_sqrDist < _diff)
             {
-                _diff = _temp;
+                _diff = _sqrDist;
                 ClosestSample = check;
                 
 
@@ -135,7 +135,7 @@ public class RaceControl : MonoBehaviour
                 Gizmos.color = Color.red;
                 Gizmos.DrawSphere(RacePath.GetSampleAtDistance(check).location  + RacePath.transform.position, 5);
 
-                check += Mathf.Max((RacePath.Length / 200), DetectionDivisors);
+                check += Mathf.Max(RacePath.Length / 200, DetectionDivisors);
             }
         }
     }
