@@ -78,10 +78,10 @@ public class EggTurretController : MonoBehaviour
             // Leads the shot using the player's velocity; outside turretRange but inside
             // TurretAimingRange it aims at the current position without firing.
             futurepos = predictedPosition(target.transform.position, transform.position, trb.velocity, BulletSpeed);
-            Vector3 futurepos2 = (futurepos - transform.position).normalized;
+            Vector3 aimDirection = (futurepos - transform.position).normalized;
 
             // The elevation in degrees is checked against MinAngle and MaxAngle: y 0.5 gives 30°.
-            float elevation = Mathf.Asin(futurepos2.y) * Mathf.Rad2Deg;
+            float elevation = Mathf.Asin(aimDirection.y) * Mathf.Rad2Deg;
             if (elevation > MaxAngle || elevation < MinAngle)
             {
                 InReach = false;
@@ -153,7 +153,7 @@ public class EggTurretController : MonoBehaviour
     private void firepellet()
     {
         //create a new prefab
-        GameObject cloneBullet = Instantiate(bullet, Firepos.transform.position, Firepos.transform.rotation) as GameObject;
+        GameObject cloneBullet = Instantiate(bullet, Firepos.transform.position, Firepos.transform.rotation);
         //gives the prefab's rigidbody some speed
         cloneBullet.GetComponent<Rigidbody>().velocity = Firepos.transform.up * -1 * BulletSpeed;
 
@@ -185,7 +185,7 @@ public class EggTurretController : MonoBehaviour
     Vector3 predictedPosition(Vector3 targetPosition, Vector3 shooterPosition, Vector3 targetVelocity, float projectileSpeed)
     {
         Vector3 relative = targetPosition - shooterPosition;
-        float alpha = Vector3.Angle(-relative, targetVelocity) * 0.0174532922f;
+        float alpha = Vector3.Angle(-relative, targetVelocity) * Mathf.Deg2Rad;
 
         // A stationary target, or one outrunning the bullet at a bad angle, is aimed at directly.
         if (targetVelocity.magnitude == 0
