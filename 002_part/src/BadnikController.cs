@@ -175,9 +175,9 @@ public class BadnikController : MonoBehaviour
     }
     void CheckGround()
     {
-        Debug.DrawRay(transform.position + (Vector3.up), Vector3.down * raySize, Color.red);
+        Debug.DrawRay(transform.position + Vector3.up, Vector3.down * raySize, Color.red);
         // The ray starts 1 unit above the pivot, so raySize 1.1 reaches 0.1 below it.
-        grounded = Physics.Raycast(transform.position + (Vector3.up), Vector3.down, out hit, raySize) || IsFlyingEnemy;
+        grounded = Physics.Raycast(transform.position + Vector3.up, Vector3.down, out hit, raySize) || IsFlyingEnemy;
 
         // Reuses the player's gravity vector, scaled, because the enemy is only grounded by this
         // check.

@@ -268,13 +268,11 @@ public class CharacterRoulette : MonoBehaviour
     {
         if (left)
         {
-            Quaternion StartRotation2 = Quaternion.Euler(0, (currentSelection * DivisorAngle) - 1f, 0);
-            Roulette.localRotation = StartRotation2;
+            Roulette.localRotation = Quaternion.Euler(0, (currentSelection * DivisorAngle) - 1f, 0);
         }
         else
         {
-            Quaternion StartRotation = Quaternion.Euler(0, (currentSelection * DivisorAngle) + 1f, 0);
-            Roulette.localRotation = StartRotation;
+            Roulette.localRotation = Quaternion.Euler(0, (currentSelection * DivisorAngle) + 1f, 0);
         }
 
     }

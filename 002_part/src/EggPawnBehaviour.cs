@@ -132,7 +132,7 @@ public class EggPawnBehaviour : MonoBehaviour
             if (action != (int)AIActions.stunned)
             {
                 // Uses squared distance, so it is compared with squared ranges below.
-                range = ((Vector3)(transform.position - player.transform.position)).sqrMagnitude;
+                range = (transform.position - player.transform.position).sqrMagnitude;
                 if (range < (aimingRange * aimingRange)) // see in range
                 {
                     // The ray starts one unit up along transform.up and is capped at the player

@@ -457,7 +457,7 @@ public class EggTankStaticCombat : MonoBehaviour
         ShieldUp = false;
         // Starts from the present scale, so a half-raised shield shrinks from half size instead of
         // jumping.
-        float sizeratio = 1 * (Shield.localScale.x/ShieldBaseSize);
+        float sizeratio = Shield.localScale.x/ShieldBaseSize;
 
         while (sizeratio > 0)
         {

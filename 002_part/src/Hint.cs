@@ -33,9 +33,7 @@ public class Hint : MonoBehaviour
         {
             return;
         }
-        Vector3 _target = PlayerBhysics.MasterPlayer.Resources.MainCamera.transform.position;
-
-        Iner.LookAt(_target, Vector3.up);
+        Iner.LookAt(PlayerBhysics.MasterPlayer.Resources.MainCamera.transform.position, Vector3.up);
     }
 
     public void ShowHint()

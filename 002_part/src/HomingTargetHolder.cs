@@ -16,7 +16,7 @@ public class HomingTargetHolder : MonoBehaviour
     void Update()
     {
         // Registers once, on the first frame the shared list exists, which may be after Start.
-        if (HomingAttackControl.HomingList != null && !(added))
+        if (HomingAttackControl.HomingList != null && !added)
         {
             HomingAttackControl.HomingList.Add(this);
             added = true; 

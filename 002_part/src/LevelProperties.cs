@@ -80,7 +80,7 @@ public class LevelProperties : MonoBehaviour {
         {
             // Falls linearly to 0 at Maxtime, e.g. 110 s gives 10000 - 50 × 100 = 5000; later
             // times go below zero.
-            TimePoints = Mathf.RoundToInt((Maxpoints - Mathf.Max(0, BonusTime) * TimePointFraction));
+            TimePoints = Mathf.RoundToInt(Maxpoints - Mathf.Max(0, BonusTime) * TimePointFraction);
         }
         else
         {

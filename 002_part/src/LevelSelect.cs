@@ -120,7 +120,7 @@ public class LevelSelect : MonoBehaviour
     public void SelectInfo()
     {
         //Load Information
-        Title.text = GameHandler.SHLevelFile.ToString().Replace("Level_", "").Replace("_", " ");
+        Title.text = GameHandler.SHLevelFile.Replace("Level_", "").Replace("_", " ");
         Character.text = GameHandler.PlayerCharacter.ToString();
         GoBtn.interactable = true;
 
@@ -366,22 +366,22 @@ public class LevelSelect : MonoBehaviour
                 Ranking.text = "-";
                 break;
             case 1:
-                Ranking.text = ("E");
+                Ranking.text = "E";
                 break;
             case 2:
-                Ranking.text = ("D");
+                Ranking.text = "D";
                 break;
             case 3:
-                Ranking.text = ("C");
+                Ranking.text = "C";
                 break;
             case 4:
-                Ranking.text = ("B");
+                Ranking.text = "B";
                 break;
             case 5:
-                Ranking.text = ("A");
+                Ranking.text = "A";
                 break;
             case 6:
-                Ranking.text = ("S");
+                Ranking.text = "S";
                 break;
         }
     }

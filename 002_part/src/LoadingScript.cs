@@ -29,7 +29,7 @@ public class LoadingScript : MonoBehaviour {
 
         // Removes every "Level_" and turns underscores into spaces, so "Level_Test_Zone" becomes
         // "Test Zone".
-        TitleText.text = GameHandler.SHLevelFile.ToString().Replace("Level_", "").Replace("_", " ");
+        TitleText.text = GameHandler.SHLevelFile.Replace("Level_", "").Replace("_", " ");
         MissionInfo.text = GameHandler.SHLevelInfo;
         SpinnyBoi.color = GameHandler.CharacterColor;
     }

@@ -57,8 +57,7 @@ public class ObjectPooler : MonoBehaviour
         // throws on Dequeue instead.
         if (poolDictionary[tag].Count == 0)
         {
-            GameObject obj = Instantiate(objToGet, transform.position, Quaternion.identity, transform);
-            poolDictionary[tag].Enqueue(obj);
+            poolDictionary[tag].Enqueue(Instantiate(objToGet, transform.position, Quaternion.identity, transform));
         }
 
         return objToGet;

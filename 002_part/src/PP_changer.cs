@@ -253,7 +253,7 @@ public class PP_changer : MonoBehaviour
 
         ambientOcclusionEnableToggle.isOn = true;
         PlayerPrefs.SetFloat("PP_ambientOcclusion_Intensity", value);
-        ambientOcclusionText.text = (value).ToString("F2");
+        ambientOcclusionText.text = value.ToString("F2");
 
         AOLayer.intensity.value = value;
     }
@@ -261,7 +261,7 @@ public class PP_changer : MonoBehaviour
     public void ReflectionSliderOnChange(float value)
     {
         // The cast truncates, so 2.9 gives level 2.
-        int level = ((int)value);
+        int level = (int)value;
         // ReflectionToggleBtn overwrites the preset key with 1 or 0, so the real value must be
         // stored after it.
         ReflectionToggleBtn(level > 0);
@@ -313,7 +313,7 @@ public class PP_changer : MonoBehaviour
 
     public void AliasSliderOnChange(float value)
     {
-        int level = ((int)value);
+        int level = (int)value;
         // These must come first: each stores 1 or 0 and applies level 0 (a change of the toggle
         // runs AliasToggleBtn again), and the next two lines replace both.
         AliasToggleBtn(level > 0);
